@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class KFood : KBase
+{
+    // Use this for initialization
+    void Start () {
+    }
+}

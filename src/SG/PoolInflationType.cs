@@ -1,0 +1,11 @@
+namespace SG
+{
+    /// <summary>
+    /// INCREMENT is 0 and is the default for an unset field.
+    /// </summary>
+    public enum PoolInflationType
+    {
+        INCREMENT,
+        DOUBLE
+    }
+}
