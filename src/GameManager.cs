@@ -79,6 +79,7 @@ public class GameManager
         // Tears down only when a kitchen view already exists, so the first build skips this.
         if (kv != null)
         {
+            isKitchenLoaded = false;
             kv.cleanScene();
             GameObject.Destroy(kitchen);
             UIManager.cleanAllUI();
@@ -88,8 +89,12 @@ public class GameManager
     /// <summary>
     /// 数据重置
     /// </summary>
-    private static void resetGameData()
+    public static void resetGameData()
     {
+        // 记下这一局, PopHistory 显示
+        List<OneHistory> all = km.allhistory == "" ? new List<OneHistory>() : Newtonsoft.Json.JsonConvert.DeserializeObject<List<OneHistory>>(km.allhistory);
+        all.Add(new OneHistory { index = all.Count, curr_star = km.curr_star, curr_food_num = km.curr_food_num, upfood_lv = km.upfoodlv, upman_lv = km.upmanlv, updesk_lv = km.updesklv });
+        km.allhistory = Newtonsoft.Json.JsonConvert.SerializeObject(all);
         km.curr_star = 1;
         km.updesklv = 1;
         km.upfoodlv = 1;
@@ -103,6 +108,7 @@ public class GameManager
     /// </summary>
     public static void buildKitchen(int id)
     {
+        destroyPrevKC();
         //将data解析 生成一个KModel
         km = new KModel();
         // km must be initialised first, because the update calls read its levels.

@@ -3,13 +3,6 @@ using Debuger;
 using Pathfinding;
 using UnityEngine;
 
-public enum FoodInHand
-{
-    empty,
-    plate,
-    pan
-}
-
 public class GongRen : MonoBehaviour {
 
     public Vector3 target;

@@ -69,6 +69,8 @@ public class HttpManager
                 server_game = server_game_out;
                 server_reg = server_reg_out;
             }
+            string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");//本机服务器
+            if (!string.IsNullOrEmpty(url)) { server_reg = server_game = url; }
             client = new HttpClient();
             tongji = new TongjiInfo();
         }

@@ -68,7 +68,7 @@ public class KCtrl : MonoBehaviour {
     /// <summary>
     /// 增加食谱等级
     /// </summary>
-    public void addFoodLv(bool isAdUpdate)
+    public void addFoodLv(bool isAdUpdate = false)
     {
         if(GameManager.upfoodData != null && GameManager.upfoodData.id < GameManager.total_upfood_id)
         {
@@ -162,7 +162,7 @@ public class KCtrl : MonoBehaviour {
         Eee.Invoke(UIEvent.updesk_lvup, null);
     }
 
-    public void addDeskLv(bool isAdUpdate)
+    public void addDeskLv(bool isAdUpdate = false)
     {
         if (GameManager.updeskData != null && GameManager.updeskData.id < GameManager.total_updesk_id)
         {
@@ -195,7 +195,7 @@ public class KCtrl : MonoBehaviour {
         }
     }
 
-    public void addManLv(bool isAdUpdate)
+    public void addManLv(bool isAdUpdate = false)
     {
         if (GameManager.upmanData != null && GameManager.upmanData.id < GameManager.total_upman_id)
         {

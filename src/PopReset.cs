@@ -25,5 +25,7 @@ public class PopReset : MonoBehaviour
     {
 
         Debuger.IDebug.Log("+++++++++++++++clickReset++++++++++++++++++++");
+        GameManager.resetGameData();
+        GameManager.buildKitchen(1);
     }
 }

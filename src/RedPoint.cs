@@ -4,7 +4,7 @@ public class RedPoint : MonoBehaviour {
     public RedpointEnum type;
     private void Start()
     {
-        if (type == RedpointEnum.StarLvUpCheck)
+        if (type == RedpointEnum.star_lvup)
         {
             Eee.on(UIEvent.update_star_exp, exp_update);
             Eee.on(UIEvent.update_kitchen_starlv, exp_update);

@@ -2,6 +2,8 @@ using Newtonsoft.Json;
 using System;
 using System.Numerics;
 using UnityEngine;
+using Vector2 = UnityEngine.Vector2;
+using Vector3 = UnityEngine.Vector3;
 using UnityEngine.UI;
 using DG.Tweening;
 using Lean.Pool;

@@ -53,6 +53,7 @@ public class UIManager
         GameObjectTool.DestroyAllChildrenImm(ui_panels);
         GameObjectTool.DestroyAllChildrenImm(ui_popup);
         GameObjectTool.DestroyAllChildrenImm(ui_gold_diamond);
+        GameObjectTool.DestroyAllChildrenImm(ui_topbar);
     }
 
     public static void PopNormalTips(string tips)

@@ -1,0 +1,26 @@
+using System;
+
+public class TimeUtil
+{
+    /// <summary>
+    /// 当前时间戳, isSecond 为 true 时是秒, 否则是毫秒
+    /// </summary>
+    public static long GetTimeStamp(bool isSecond = true)
+    {
+        long ms = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        return isSecond ? ms / 1000 : ms;
+    }
+
+    /// <summary>
+    /// 秒数转成 时:分:秒, showHour 为 false 时是 分:秒
+    /// </summary>
+    public static string formateTime(int seconds, bool showHour = true)
+    {
+        if (seconds < 0) seconds = 0;
+        if (showHour)
+        {
+            return string.Format("{0:D2}:{1:D2}:{2:D2}", seconds / 3600, seconds % 3600 / 60, seconds % 60);
+        }
+        return string.Format("{0:D2}:{1:D2}", seconds / 60, seconds % 60);
+    }
+}

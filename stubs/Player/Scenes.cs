@@ -1,0 +1,16 @@
+// The two scenes the game loads by name, as lists of root views (Resources paths) that the host
+// instantiates in this order: objects that other Awake/Start code reaches come first.
+using System.Collections.Generic;
+
+static class Scenes
+{
+    public static readonly Dictionary<string, string[]> Roots = new()
+    {
+        ["loading"] = new[] { "scenes/loading/WxSDKManager", "scenes/loading/Canvas" },
+        ["scene"] = new[]
+        {
+            "scenes/scene/AstarPath", "scenes/scene/EasyTouch", "scenes/scene/MainCamera", "scenes/scene/AudioManager",
+            "scenes/scene/Canvas", "scenes/scene/Main", "scenes/scene/TestTool",
+        },
+    };
+}
