@@ -186,7 +186,6 @@ namespace UnityEngine
             switch (co.waitFor)
             {
                 case WaitForSeconds _: return Time.time >= co.resumeAt - 1e-5f;
-                case WaitForEndOfFrame _: return false;
                 case Coroutine other: return other.done;
                 case AsyncOperation op: return op.isDone;
                 default: return true;
@@ -210,7 +209,7 @@ namespace UnityEngine
             foreach (var c in comps.ToArray()) if (!c.destroyed && c.started && c.isOn) Call(c, "Update");
 
             foreach (var co in coroutines.ToArray()) if (!co.done && Ready(co)) Step(co);
-            coroutines.RemoveAll(co => co.done);
+            coroutines.RemoveAll(co => co.done || co.owner.destroyed);
 
             foreach (var c in comps.ToArray()) if (!c.destroyed && c.started && c.isOn) Call(c, "LateUpdate");
 
@@ -224,9 +223,6 @@ namespace UnityEngine
             }
 
             foreach (var c in comps.ToArray()) if (!c.destroyed && c.isOn) Call(c, "OnGUI");
-
-            foreach (var co in coroutines.ToArray()) if (!co.done && co.waitFor is WaitForEndOfFrame) { co.waitFor = null; Step(co); }
-            coroutines.RemoveAll(co => co.done);
 
             var queue = destroyQueue.ToArray();
             destroyQueue.Clear();

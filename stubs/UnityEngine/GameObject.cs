@@ -62,43 +62,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            if (!includeInactive && !activeInHierarchy) return default;
-            T t = GetComponent<T>();
-            if (t != null) return t;
-            foreach (var child in tr.children)
-            {
-                t = child.gameObject.GetComponentInChildren<T>(includeInactive);
-                if (t != null) return t;
-            }
-            return default;
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            Collect(this, list, includeInactive);
-            return list.ToArray();
-        }
-
-        static void Collect<T>(GameObject go, List<T> list, bool includeInactive)
-        {
-            if (!includeInactive && !go.activeInHierarchy) return;
-            list.AddRange(go.GetComponents<T>());
-            foreach (var child in go.tr.children) Collect(child.gameObject, list, includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = tr; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
-
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public Component AddComponent(Type type)

@@ -17,6 +17,7 @@ namespace UnityEngine
     public static class Resources
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        static readonly Dictionary<string, GameObject> views = new Dictionary<string, GameObject>();
         static Dictionary<string, string> files;   // "path/name.ext" lower case -> full path
         static string indexedRoot;
 
@@ -73,7 +74,11 @@ namespace UnityEngine
             {
                 GameObject go = null;
                 string view = FindFile(path, ".prefab");
-                if (view != null) go = View.Parse(path, File.ReadAllText(view));
+                if (view != null)
+                {
+                    // one template a file, whatever type it was asked as
+                    if (!views.TryGetValue(view, out go) || !go) views[view] = go = View.Parse(path, File.ReadAllText(view));
+                }
                 else
                 {
                     string lower = path.ToLowerInvariant();

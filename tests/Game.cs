@@ -1,0 +1,69 @@
+// Plays the game as a player would: the game server stand-in and the host program each run in a
+// process of their own, with a save folder and a server data folder of this test's own, so every
+// run starts the game's statics fresh.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+sealed class Game : IDisposable
+{
+    static readonly string Bin = AppContext.BaseDirectory;
+    public readonly string Save = Temp(), Data = Temp();
+    readonly int port;
+    readonly Process server;
+
+    public Game()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        server = Start("GameServer.dll", port + " " + Data);
+        for (int i = 0; i < 100; i++)
+        {
+            try { new TcpClient("127.0.0.1", port).Dispose(); return; }
+            catch (SocketException) { Thread.Sleep(100); }
+        }
+        throw new Exception("the game server stand-in did not start");
+    }
+
+    /// <summary>Runs the host program on these commands and gives back what it printed.</summary>
+    public string Play(string commands)
+    {
+        var p = Start("Player.dll", "");
+        p.StandardInput.Write(commands.Replace("; ", "\n") + "\nquit\n");
+        p.StandardInput.Close();
+        p.ErrorDataReceived += (s, e) => { };
+        p.BeginErrorReadLine();
+        string output = p.StandardOutput.ReadToEnd();
+        p.WaitForExit();
+        return output;
+    }
+
+    /// <summary>The server's record: one line a request, its path and body.</summary>
+    public string Record => File.ReadAllText(Path.Combine(Data, "record.log"));
+
+    Process Start(string dll, string args)
+    {
+        var info = new ProcessStartInfo("dotnet", Path.Combine(Bin, dll) + " " + args)
+        {
+            RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+            UseShellExecute = false, WorkingDirectory = Bin,
+        };
+        info.Environment["KITCHEN_SAVE"] = Save;
+        info.Environment["GAME_SERVER_URL"] = "http://127.0.0.1:" + port;
+        return Process.Start(info);
+    }
+
+    static string Temp() => Directory.CreateTempSubdirectory("kitchen").FullName;
+
+    public void Dispose()
+    {
+        try { server.Kill(); server.WaitForExit(); } catch (InvalidOperationException) { }
+        Directory.Delete(Save, true);
+        Directory.Delete(Data, true);
+    }
+}
