@@ -57,7 +57,7 @@ public class RuleTests
     }
 
     /// <summary>What one dish pays after the tutorial: food 1, cutting, cooking and serving desks of
-    /// level 1, a cook of level 2 and a waiter of level 1, as the tables give them.</summary>
+    /// level 1, a cook and a waiter of level 1, as the tables give them.</summary>
     public static BigInteger TutorialDishGold()
     {
         BigInteger desks = 0;
@@ -67,15 +67,15 @@ public class RuleTests
         var menu = upfoodData.getItem(1);
         return Gongshi.foodToGold(desks, GameManager.getBigInt(food.price, food.unitP),
             GameManager.getBigInt(menu.price, menu.unitP),
-            GameManager.getBigInt(manlvData.getItem(1002).price, 0), GameManager.getBigInt(manlvData.getItem(2001).price, 0));
+            GameManager.getBigInt(manlvData.getItem(1001).price, 0), GameManager.getBigInt(manlvData.getItem(2001).price, 0));
     }
 
     [Fact]
     public void FoodToGoldTruncatesOnceAndFollowsDoubleGold()
     {
-        Assert.Equal(23, TutorialDishGold()); // 10 x 200 x 50 x 230 / 10^6 = 23
+        Assert.Equal(20, TutorialDishGold()); // 10 x 200 x 50 x 200 / 10^6 = 20
         GameManager.doubleGold = 2;
-        try { Assert.Equal(46, TutorialDishGold()); }
+        try { Assert.Equal(40, TutorialDishGold()); }
         finally { GameManager.doubleGold = 1; }
     }
 
