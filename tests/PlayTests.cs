@@ -18,9 +18,11 @@ public class PlayTests
     public void LoadingRegistersLogsInAndOpensTheMainScene()
     {
         using var game = new Game();
-        string shown = game.Play("wait 2; show; wait 3; show");
-        Assert.Matches("txt_bfb \"[1-9][0-9]?%\"", shown);
-        Assert.Contains("MainPanel", shown);
+        string shown = game.Play("wait 3.2" + string.Concat(Enumerable.Repeat("; wait 0.0333; show Canvas/bar", 8)) + "; wait 2; show");
+        var progress = Regex.Matches(shown, "txt_bfb \"(\\d+)%\"").Select(m => int.Parse(m.Groups[1].Value)).ToList();
+        Assert.True(progress.Count > 1 && progress.Last() == 100, string.Join(",", progress));
+        Assert.Equal(progress.OrderBy(p => p), progress);
+        Assert.Contains("MainPanel", shown.Substring(shown.LastIndexOf("100%")));
         var paths = game.Record.Split('\n').Select(l => l.Split(' ')[0]).ToList();
         Assert.True(paths.IndexOf("/register") >= 0 && paths.IndexOf("/register") < paths.IndexOf("/api/RtGameLogin"));
     }

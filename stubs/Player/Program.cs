@@ -4,7 +4,6 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -102,6 +101,8 @@ static class Program
         if (text != null) sb.Append(" \"").Append(text.text).Append('"');
         var tmp = t.GetComponent<TMPro.TextMeshProUGUI>();
         if (tmp != null) sb.Append(" \"").Append(tmp.text).Append('"');
+        if (t is RectTransform r && t.GetComponent<Image>() != null && r.sizeDelta != Vector2.zero)
+            sb.Append(string.Format(CultureInfo.InvariantCulture, " [{0:0}x{1:0}]", r.sizeDelta.x, r.sizeDelta.y));
         if (!(t is RectTransform) && Camera.main != null)
         {
             var p = Camera.main.WorldToScreenPoint(t.position);
