@@ -61,9 +61,11 @@ public class PlayTests
     public void EachDishPaysWhatTheDesksFoodAndStaffGive()
     {
         using var game = new Game();
-        string shown = game.Play(Tutorial + "; wait 40; show Canvas/ui_topbar");
-        int gold = int.Parse(Text(shown, "txt_gold"));
+        string shown = game.Play(Tutorial + string.Concat(Enumerable.Repeat("; wait 1; show Canvas/ui_panels", 40)) + "; show Canvas/ui_topbar");
+        var flying = Regex.Matches(shown, "txt_gold_fly\\(Clone\\) \"(.*)\"").Select(m => m.Groups[1].Value).Distinct().ToList();
         int dish = (int)RuleTests.TutorialDishGold();
+        Assert.Equal(new[] { "+" + dish }, flying);
+        int gold = int.Parse(Text(shown.Substring(shown.LastIndexOf("ui_topbar")), "txt_gold"));
         Assert.True(gold > 20 && (gold - 20) % dish == 0, "gold " + gold);
     }
 }

@@ -1,4 +1,4 @@
-// The two scenes the game loads by name, as lists of root views (Resources paths) that the host
+// Part of the Unity player stand-in: the two scenes the game loads by name, as lists of root views (Resources paths) that the host
 // instantiates in this order: objects that other Awake/Start code reaches come first.
 using System.Collections.Generic;
 
