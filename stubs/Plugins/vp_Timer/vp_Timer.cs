@@ -27,7 +27,7 @@ public class vp_Timer : MonoBehaviour
     {
         foreach (var t in timers.ToArray())
         {
-            if (t.time > Time.time || !timers.Remove(t)) continue; // not due, or cancelled by an earlier callback
+            if (t.time > Time.time + 1e-5f || !timers.Remove(t)) continue; // not due (float drift of the frame clock allowed, as Invoke does), or cancelled by an earlier callback
             if (t.callback.Target is Object o && o == null) continue;
             t.callback();
         }
