@@ -7,6 +7,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 
 sealed class Game : IDisposable
 {
@@ -45,6 +46,15 @@ sealed class Game : IDisposable
 
     /// <summary>The server's record: one line a request, its path and body.</summary>
     public string Record => File.ReadAllText(Path.Combine(Data, "record.log"));
+
+    /// <summary>Sets keys of the game's save (started by an earlier Play, or new), as a save set up for a case.</summary>
+    public void SetSave(params (string key, object value)[] keys)
+    {
+        string file = Path.Combine(Save, "SaveFile.es3");
+        var save = File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
+        foreach (var (key, value) in keys) save[key] = JToken.FromObject(value);
+        File.WriteAllText(file, save.ToString());
+    }
 
     Process Start(string dll, string args)
     {
