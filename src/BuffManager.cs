@@ -120,8 +120,9 @@ public class BuffManager : MonoBehaviour
             } else if (data.rewardType == 1002)
             {
                 Eee.Invoke(UIEvent.add_spd,data.par);
-            } else if (data.rewardType == 1003)
+            } else if (data.rewardType == 1003 && GameManager.isKitchenLoaded)
             {
+                // 厨房还没加载好时, KView.initScene 会加上临时工
                 GameManager.kv.kMan.addCookLinShi(GameManager.upmanData.people);
             }
             else if (data.rewardType == 1004)

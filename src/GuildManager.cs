@@ -37,7 +37,10 @@ public class GuildManager : MonoBehaviour
 
     void Start()
     {
-        EasyTouch.On_SimpleTap += new EasyTouch.SimpleTapHandler(clickStage);
+        if (getStep() <= 3)
+        {
+            EasyTouch.On_SimpleTap += new EasyTouch.SimpleTapHandler(clickStage);
+        }
     }
 
     public bool isAlreadyGuild()

@@ -10,7 +10,7 @@ public class HttpManager
     public  TongjiInfo tongji;
     public bool isLoginSucc=false;
     public RegInfoResult regInfoResult;
-    private LoginInfoResult loginInfoResult;
+    public LoginInfoResult loginInfoResult;
     private FindAccountResultInfo findAccountInfoResult;
     public static HttpManager S
     {
@@ -222,7 +222,7 @@ public class HttpManager
             WXDataResult res = JsonConvert.DeserializeObject<WXDataResult>(rs.ReadAsString());
             if (res.code == 0)
             {
-                Eee.Invoke(WXEVENT.ServerAuthSucc);
+                Eee.Invoke(WXEVENT.ServerAuthSucc, res.data);
                 ES3.Save<int>(str_WxAuthSucc, 1);
             }
             else
@@ -279,7 +279,7 @@ public class HttpManager
             WXDataResult res = JsonConvert.DeserializeObject<WXDataResult>(rs.ReadAsString());
             if (res.code == 0)
             {
-                Eee.Invoke(WXEVENT.ServerCheckAuthSucc);
+                Eee.Invoke(WXEVENT.ServerCheckAuthSucc, res.data);
                 ES3.Save<int>(str_WxAuthSucc, 1);
             }
             else
@@ -375,8 +375,8 @@ public class WXData
 }
 public class WXDataUser
 {
-    string name;
-    string headImg;
+    public string name;
+    public string headImg;
 }
 public class WXDataResult
 {

@@ -23,6 +23,10 @@ public class KSpd : MonoBehaviour
             spd_double =  xls.globalData.getItem (15).value*0.01f;
             Eee.on(UIEvent.add_spd, doubleSpd);
             Eee.on(UIEvent.normal_spd, normalSpd);
+            if (BuffManager.S.alreadyHaveBuff(1002))
+            {
+                doubleSpd(null);
+            }
             clickspdupOver_time = xls.globalData.getItem (14).value * 0.001f;
 
             click_effect = AssetManager.LoadAssetInRoot ("ui/prefabs/click_effect");

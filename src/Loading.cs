@@ -21,6 +21,7 @@ public class Loading : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        APKManager.isDebug = isdebug;
         if (APKManager.isDebug)
         {
             var num = APKManager.xlses.Count;
@@ -43,6 +44,7 @@ public class Loading : MonoBehaviour
             APKManager.init(Random.Range(0, APKManager.xlses.Count));
             startLoad();
         }
+        prebtn.SetActive(false);
     }
 
     void startLoad()

@@ -35,6 +35,8 @@ public class Man : MonoBehaviour
     float actTime;
     Vector2Int bornPos;
     int cookTimes;
+    // 临时工 buff 时间到, 做完手上的切菜/炒菜再走
+    bool isTimeOver;
 
     // 当前使用的台子, 当前的菜
     Desk desk;
@@ -87,6 +89,11 @@ public class Man : MonoBehaviour
     /// </summary>
     public void startWork()
     {
+        if (isTimeOver)
+        {
+            leave();
+            return;
+        }
         Vector3 p = transform.localPosition;
         if (!isCook)
         {
@@ -387,7 +394,8 @@ public class Man : MonoBehaviour
     // 临时工 buff 时间到
     void linshiTimeOver(EventData ed = null)
     {
-        if (state != ManState.action_linshi_leave)
+        isTimeOver = true;
+        if (state != ManState.action_linshi_leave && state != ManState.action_qie && state != ManState.action_shao)
         {
             leave();
         }
@@ -403,20 +411,9 @@ public class Man : MonoBehaviour
         }
         if (desk != null)
         {
-            if (desk.type == 3)
-            {
-                desk.setLocked(false);
-            }
-            else
-            {
-                if (state == ManState.action_qie)
-                {
-                    desk.stopQieAni();
-                }
-                desk.unloadFood();
-                desk.unloadPot();
-                desk.setDeskEmpty();
-            }
+            // 切菜/炒菜做完才走, 这里的台子还空着: 放开, 排队的人接着用
+            desk.setLocked(false);
+            desk.setDeskEmpty();
             desk = null;
         }
         dropHand();

@@ -170,6 +170,15 @@ public class ManHead : MonoBehaviour
 
     private void OnDestroy()
     {
+        // 人被移除时 交还头上的灵感/钻石
+        if (currState == HeadState.linggan)
+        {
+            deleteLingGan();
+        }
+        else if (currState == HeadState.diamond)
+        {
+            deleteDiamond();
+        }
     }
 
 

@@ -38,7 +38,7 @@ public class PreFoodInfo : PreFoodInfoBase
 {
     public override void showInfo()
     {
-        txt_name.text = data.name + "<color=#D96838> (" + data.price + data.unitP.getUnitString() + ")</color>";
+        txt_name.text = LangManager.getStringById(data.name) + "<color=#D96838> (" + data.price + data.unitP.getUnitString() + ")</color>";
         txt_info.text = LangManager.getStringById(data.des);
     }
 }

@@ -12,7 +12,7 @@ public class PrePFoodInfo : PreFoodInfoBase
     {
         txt_bfb = transform.Find("txt_bfb").GetComponent<Text>();
         bfb_up = transform.Find("bfb_up").GetComponent<Image>();
-        GameManager.km.getPFoodHeartByID(data.id);
-        txt_name.text = data.name + "<color=#D96838> (" + data.price + data.unitP.getUnitString() + ")</color>";
+        txt_heart.text = GameManager.km.getPFoodHeartByID(data.id).ToString();
+        txt_name.text = LangManager.getStringById(data.name) + "<color=#D96838> (" + data.price + data.unitP.getUnitString() + ")</color>";
     }
 }

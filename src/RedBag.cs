@@ -31,6 +31,11 @@ public class RedBag : MonoBehaviour
         txt_3.text = LangManager.getStringById(9006);
         txt_4.text = LangManager.getStringById(9007);
         txt_wx_name.text = LangManager.getStringById(9008);
+        LoginInfoResult login = HttpManager.S.loginInfoResult;
+        if (login != null && !string.IsNullOrEmpty(login.open_id))
+        {
+            showWxInfo(login.name, login.headImg);
+        }
         txt_6.text = LangManager.getStringById(9011);
         txt_7.text = LangManager.getStringById(9012);
         txt_8.text = LangManager.getStringById(9015);
@@ -60,6 +65,8 @@ public class RedBag : MonoBehaviour
         Eee.on(WXEVENT.ServerAuthSucc,CallPay);
         Eee.on(WXEVENT.ServerCheckAuthSucc,CallPay);
         Eee.on(WXEVENT.PayResult,CallPayBack);
+        Eee.on(WXEVENT.ServerAuthSucc,WxLinked);
+        Eee.on(WXEVENT.ServerCheckAuthSucc,WxLinked);
     }
     
     private void OnDisable()
@@ -67,6 +74,18 @@ public class RedBag : MonoBehaviour
         Eee.off(WXEVENT.ServerAuthSucc,CallPay);
         Eee.off(WXEVENT.ServerCheckAuthSucc,CallPay);
         Eee.off(WXEVENT.PayResult,CallPayBack);
+        Eee.off(WXEVENT.ServerAuthSucc,WxLinked);
+        Eee.off(WXEVENT.ServerCheckAuthSucc,WxLinked);
+    }
+
+    //微信绑定成功, 显示微信名字
+    public void WxLinked(EventData data = null)
+    {
+        WXDataUser user = data.data as WXDataUser;
+        if (user != null)
+        {
+            showWxInfo(user.name, user.headImg);
+        }
     }
 
     public void CallPay(EventData data = null)
@@ -93,11 +112,12 @@ public class RedBag : MonoBehaviour
 
     private void clickShouQuan()
     {
+        WxSDKManager.S.WxAuth();
     }
 
     public void showWxInfo(string txt, string img_url)
     {
-
+        txt_wx_name.text = txt;
     }
 
     private void clickCash()

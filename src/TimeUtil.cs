@@ -2,12 +2,15 @@ using System;
 
 public class TimeUtil
 {
+    // 启动时的时间 (毫秒); 之后按 Time.realtimeSinceStartup 走, 应用在后台时也走
+    static readonly long startStamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - (long)(UnityEngine.Time.realtimeSinceStartup * 1000);
+
     /// <summary>
     /// 当前时间戳, isSecond 为 true 时是秒, 否则是毫秒
     /// </summary>
     public static long GetTimeStamp(bool isSecond = true)
     {
-        long ms = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        long ms = startStamp + (long)(UnityEngine.Time.realtimeSinceStartup * 1000);
         return isSecond ? ms / 1000 : ms;
     }
 

@@ -75,6 +75,6 @@ public class UIMainCtrl : MonoBehaviour
                 return temp_lv;
             }
         }
-        return 1;
+        return 0;
     }
 }

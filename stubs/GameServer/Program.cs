@@ -3,7 +3,8 @@
 // Point the game at it with env GAME_SERVER_URL=http://127.0.0.1:<port>.
 // Accounts, WeChat links and diamond balances live in <data>/state.json; every request is appended to
 // <data>/record.log as "<path> <body>" and printed. A WeChat authorisation code stands for the WeChat user
-// itself (openid = code). Pay-outs (/wxPay) are always refused.
+// itself (openid = code), and its name is that code: /wxAuth, /wxCheck and the login of a linked account
+// send it as the WeChat user's name. Pay-outs (/wxPay) are always refused.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -106,13 +107,13 @@ static class Program
                 if (string.IsNullOrEmpty(openid)) return new { code = 10003, message = "授权码为空" };
                 if (state.accounts.Exists(a => a.openid == openid && a != acc)) return new { code = 10004, message = "该微信已绑定其他账号" };
                 acc.openid = openid;
-                return new { code = 0, message = "" };
+                return new { code = 0, message = "", data = WxUser(acc) };
             }
             case "/wxCheck":
             {
                 Account acc = Signed(req);
                 if (acc == null) return new { code = 10002, message = "签名错误" };
-                return acc.openid != null ? new { code = 0, message = "" } : new { code = 10005, message = "未绑定微信" };
+                return acc.openid != null ? new { code = 0, message = "", data = WxUser(acc) } : new { code = 10005, message = "未绑定微信", data = (object)null };
             }
             case "/wxPay":
                 return new { code = 10006, message = "提现暂未开放" };
@@ -122,7 +123,7 @@ static class Program
                 if (acc == null) return new { code = 10002, message = "签名错误" };
                 string sid = Guid.NewGuid().ToString("N");
                 state.sessions[sid] = acc.userId;
-                return new { code = 0, beegosessionID = sid, headImg = "", name = "玩家" + acc.userId, open_id = acc.openid ?? "" };
+                return new { code = 0, beegosessionID = sid, headImg = "", name = acc.openid ?? "", open_id = acc.openid ?? "" };
             }
             case "/api/TaskEvent":
             case "/api/DistributeEvent":
@@ -146,6 +147,9 @@ static class Program
         }
         return new { code = 404, message = "no such api: " + path };
     }
+
+    // the WeChat user linked to the account: its name and head image
+    static object WxUser(Account acc) => new { name = acc.openid, headImg = "" };
 
     // the account named by UserId whose Sign matches
     static Account Signed(JObject req)

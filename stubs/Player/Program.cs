@@ -18,7 +18,8 @@ static class Program
         Directory.CreateDirectory(Host.PersistentDataPath);
         Host.SceneBuilder = name =>
         {
-            foreach (var path in Scenes.Roots[name]) Spawn(path);
+            foreach (var path in Scenes.Roots[name])
+                if (APKManager.isDebug || Array.IndexOf(Scenes.DebugOnly, path) < 0) Spawn(path);
         };
         Host.LoadScene("loading");
         TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
@@ -53,8 +54,12 @@ static class Program
                 Touch(b, false);
                 break;
             case "axis": Input.HostSetAxis(w[1], F(w[2])); break;
-            case "pause": Host.Pause(true); Host.Frame(); break;
+            case "pause": Host.Pause(true); break;
             case "resume": Host.Pause(false); Host.Frame(); break;
+            case "tapad":
+                Console.WriteLine(ByteDance.Union.JavaSide.TapShownAd() ? "tapped the ad" : "no ad showing");
+                Host.Frame();
+                break;
             case "show": Show(w.Length > 1 ? w[1] : "Canvas"); break;
             case "spawn": Spawn(w[1]); Host.Frame(); break;
             default: Console.WriteLine("unknown command: " + w[0]); break;

@@ -13,4 +13,7 @@ static class Scenes
             "scenes/scene/Canvas", "scenes/scene/Main", "scenes/scene/TestTool",
         },
     };
+
+    /// <summary>Roots that only the debug build's scene holds (the loading view's `isdebug`, read into APKManager.isDebug).</summary>
+    public static readonly string[] DebugOnly = { "scenes/scene/TestTool" };
 }

@@ -248,5 +248,8 @@ namespace UnityEngine
             time += deltaTime;
             unscaledTime += Step;
         }
+
+        /// <summary>The app is in the background: no frame runs, the real-time clock goes on.</summary>
+        internal static void AdvanceRealtime(float seconds) => unscaledTime += seconds;
     }
 }

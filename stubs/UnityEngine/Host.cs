@@ -20,8 +20,10 @@ namespace UnityEngine
         /// <summary>One frame of 1/30 s.</summary>
         public static void Frame() => Engine.Frame();
 
+        /// <summary>Runs frames for `seconds`; while the app is paused only the real-time clock moves.</summary>
         public static void Run(float seconds)
         {
+            if (paused) { Time.AdvanceRealtime(seconds); return; }
             int n = (int)Math.Round(seconds / Time.Step);
             for (int i = 0; i < n; i++) Engine.Frame();
         }
@@ -29,9 +31,12 @@ namespace UnityEngine
         /// <summary>Live root objects (the scene and those kept by DontDestroyOnLoad).</summary>
         public static IEnumerable<GameObject> Roots => Engine.roots.Where(g => !g.destroyed).ToArray();
 
-        /// <summary>OnApplicationPause(paused) to every live component.</summary>
+        static bool paused;
+
+        /// <summary>OnApplicationPause(paused) to every live component; no frames run until it is false again.</summary>
         public static void Pause(bool paused)
         {
+            Host.paused = paused;
             foreach (var c in Engine.comps.ToArray())
                 if (!c.destroyed && c.awoken && c.go.activeInHierarchy) Engine.Call(c, "OnApplicationPause", paused, out _);
         }

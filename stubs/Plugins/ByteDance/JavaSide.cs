@@ -7,16 +7,28 @@
 //                                            is then on screen: -> onAdShow(view, 1)
 //   showInteractionExpressAd(activity)    -> onAdShow(view, 1), then the ad is closed: -> onAdDismiss()
 //   destroy()                             no more callbacks
+// A banner / feed ad on screen is tapped by the player through TapShownAd: -> onAdClicked(view, 1).
 // It calls the proxies by method name, as the Android SDK does; they post to UnityDispatcher.
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace ByteDance.Union
 {
-    static class JavaSide
+    public static class JavaSide
     {
         const string ListClass = "java.util.ArrayList", AdClass = "com.bytedance.sdk.openadsdk.TTNativeExpressAd";
         const int InteractionTypeBrowser = 1;
+
+        static ExpressAd shown;
+
+        /// <summary>The player taps the banner / feed ad on screen; false when none shows.</summary>
+        public static bool TapShownAd()
+        {
+            AndroidJavaProxy l = shown?.listener;
+            if (l == null) return false;
+            l.Invoke("onAdClicked", shown.view, InteractionTypeBrowser);
+            return true;
+        }
 
         static JavaSide()
         {
@@ -73,7 +85,9 @@ namespace ByteDance.Union
                     case "render":
                         if (l == null) return null;
                         l.Invoke("onRenderSuccess", ad.view, ad.slot.expressWidth, ad.slot.expressHeight);
-                        if (!(l is AdInteractionListener)) l.Invoke("onAdShow", ad.view, InteractionTypeBrowser);
+                        if (l is AdInteractionListener) return null;
+                        shown = ad;
+                        l.Invoke("onAdShow", ad.view, InteractionTypeBrowser);
                         return null;
                     case "showInteractionExpressAd":
                         if (l == null) return null;
@@ -82,6 +96,7 @@ namespace ByteDance.Union
                         return null;
                     case "destroy":
                         ad.listener = null;
+                        if (shown == ad) shown = null;
                         return null;
                 }
                 throw new AndroidJavaException("java.lang.NoSuchMethodError: " + AdClass + "." + member);
