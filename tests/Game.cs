@@ -56,6 +56,14 @@ sealed class Game : IDisposable
         File.WriteAllText(file, save.ToString());
     }
 
+    /// <summary>A save past the tutorial, on tables v1, last online now, with these keys too.</summary>
+    public void SetKitchen(params (string key, object value)[] keys)
+    {
+        SetSave(("guildstep", 4), ("xlsdataver", "v1"), ("difficult", "difficult_1"),
+            ("_latesttOnlineTime", DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString()));
+        SetSave(keys);
+    }
+
     Process Start(string dll, string args)
     {
         var info = new ProcessStartInfo("dotnet", Path.Combine(Bin, dll) + " " + args)
