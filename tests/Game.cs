@@ -6,6 +6,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using Newtonsoft.Json.Linq;
 
@@ -31,16 +32,24 @@ sealed class Game : IDisposable
         throw new Exception("the game server stand-in did not start");
     }
 
+    /// <summary>The server's address, for the game run in the test's own process.</summary>
+    public string Url => "http://127.0.0.1:" + port;
+
+    /// <summary>What the last Play wrote to standard error: the game's log and the stand-ins' records.</summary>
+    public string Log { get; private set; }
+
     /// <summary>Runs the host program on these commands and gives back what it printed.</summary>
     public string Play(string commands)
     {
         var p = Start("Player.dll", "");
         p.StandardInput.Write(commands.Replace("; ", "\n") + "\nquit\n");
         p.StandardInput.Close();
-        p.ErrorDataReceived += (s, e) => { };
+        var log = new StringBuilder();
+        p.ErrorDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
         p.BeginErrorReadLine();
         string output = p.StandardOutput.ReadToEnd();
         p.WaitForExit();
+        Log = log.ToString();
         return output;
     }
 
@@ -64,7 +73,7 @@ sealed class Game : IDisposable
             UseShellExecute = false, WorkingDirectory = Bin,
         };
         info.Environment["KITCHEN_SAVE"] = Save;
-        info.Environment["GAME_SERVER_URL"] = "http://127.0.0.1:" + port;
+        info.Environment["GAME_SERVER_URL"] = Url;
         return Process.Start(info);
     }
 

@@ -2,7 +2,7 @@
 // ad types that src's listener interfaces name but nothing here loads.
 // Show*VideoAd plays the video to its end: the callbacks run on the next frame through
 // UnityDispatcher, in the order OnAdShow, OnVideoComplete, (reward ads) OnRewardVerify(true,
-// amount, name), OnAdClose.
+// amount, name), OnAdClose. A full-screen video writes "[Ads] full-screen video plays" to standard error.
 namespace ByteDance.Union
 {
     public interface IRewardAdInteractionListener
@@ -56,6 +56,7 @@ namespace ByteDance.Union
         {
             IFullScreenVideoAdInteractionListener l = listener;
             if (l == null) return;
+            System.Console.Error.WriteLine("[Ads] full-screen video plays");
             UnityDispatcher.PostTask(l.OnAdShow);
             UnityDispatcher.PostTask(l.OnVideoComplete);
             UnityDispatcher.PostTask(l.OnAdClose);

@@ -1,5 +1,6 @@
 // Stand-in for Unity's AudioSource. Nothing is heard; the source keeps whether it is playing
-// (clips have no length here, so a source plays until Stop).
+// (clips have no length here, so a source plays until Stop) and writes each start and stop to
+// standard error, e.g. "[Audio] BGM(Clone) plays".
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
@@ -8,7 +9,7 @@ namespace UnityEngine
         [System.NonSerialized] bool playing;
 
         public bool isPlaying => playing;
-        public void Play() { playing = true; }
-        public void Stop() { playing = false; }
+        public void Play() { playing = true; System.Console.Error.WriteLine("[Audio] " + name + " plays"); }
+        public void Stop() { if (playing) System.Console.Error.WriteLine("[Audio] " + name + " stops"); playing = false; }
     }
 }
