@@ -32,6 +32,9 @@ sealed class Game : IDisposable
         throw new Exception("the game server stand-in did not start");
     }
 
+    /// <summary>The Resources folder the host loads, when not src/Resources.</summary>
+    public string Resources;
+
     /// <summary>The server's address, for the game run in the test's own process.</summary>
     public string Url => "http://127.0.0.1:" + port;
 
@@ -81,6 +84,7 @@ sealed class Game : IDisposable
             UseShellExecute = false, WorkingDirectory = Bin,
         };
         info.Environment["KITCHEN_SAVE"] = Save;
+        if (Resources != null) info.Environment["KITCHEN_RESOURCES"] = Resources;
         info.Environment["GAME_SERVER_URL"] = Url;
         return Process.Start(info);
     }
