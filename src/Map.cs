@@ -30,7 +30,7 @@ public class Map
     }
     public static tile getNextZhuan()
     {
-        if (index < onelayer.tiles.Count-1)
+        if (index < onelayer.tiles.Count)
         {
             return onelayer.tiles[index];
         }

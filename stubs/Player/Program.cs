@@ -42,6 +42,7 @@ static class Program
             case "click": Pointer(w[1], HostPointer.Click, "click"); break;
             case "down": Pointer(w[1], HostPointer.Down, "down"); break;
             case "up": Pointer(w[1], HostPointer.Up, "up"); break;
+            case "slide": Pointer(w[1], go => Slide(go, F(w[2])), "slide"); break;
             case "tap":
                 Touch(new Vector3(F(w[1]), F(w[2]), 0), true);
                 Touch(new Vector3(F(w[1]), F(w[2]), 0), false);
@@ -84,6 +85,15 @@ static class Program
         Host.Frame();
     }
 
+    /// <summary>Drags the Slider to v, as a player's drag sets its value (onValueChanged fires).</summary>
+    static bool Slide(GameObject go, float v)
+    {
+        var slider = go.GetComponent<Slider>();
+        if (slider == null || !slider.enabled || !slider.interactable) return false;
+        slider.value = v;
+        return true;
+    }
+
     static void Show(string path)
     {
         var go = GameObject.Find(path);
@@ -108,6 +118,15 @@ static class Program
             var p = Camera.main.WorldToScreenPoint(t.position);
             sb.Append(string.Format(CultureInfo.InvariantCulture, " @({0:0},{1:0})", p.x, p.y));
         }
+        var renderer = t.GetComponent<Renderer>();
+        if (renderer != null)
+        {
+            var c = renderer.material.color;
+            sb.Append(string.Format(CultureInfo.InvariantCulture, " RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", c.r, c.g, c.b, c.a));
+        }
+        var animator = t.GetComponent<Animator>();
+        if (animator != null)
+            foreach (var p in animator.parameters) sb.Append(' ').Append(p.name).Append('=').Append(animator.GetInteger(p.name));
         sb.Append('\n');
         foreach (Transform c in t) Show(c, depth + 1, sb);
     }

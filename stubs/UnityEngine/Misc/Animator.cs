@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator, StateMachineBehaviour and AnimatorStateInfo.
+// Stand-in for Unity's Animator, StateMachineBehaviour, AnimatorStateInfo and AnimatorControllerParameter.
 // No clips are played; what the game sees of an animator controller is given by two fields in its view:
 //   behaviours = "State:TypeName;State2:TypeName2"   StateMachineBehaviour types attached to a state
 //                (a state may be listed more than once); each Animator makes its own instances.
@@ -21,6 +21,12 @@ using System.Reflection;
 namespace UnityEngine
 {
     public struct AnimatorStateInfo { }
+
+    // A parameter of the animator (here: each integer parameter that has been set).
+    public class AnimatorControllerParameter
+    {
+        public string name;
+    }
 
     public abstract class StateMachineBehaviour : Object
     {
@@ -155,5 +161,7 @@ namespace UnityEngine
         public void SetTrigger(string name) { if (Lists(name)) pending = name; }
         public void SetInteger(string name, int value) { (ints ??= new Dictionary<string, int>())[name] = value; }
         public int GetInteger(string name) { return ints != null && ints.TryGetValue(name, out int v) ? v : 0; }
+        public AnimatorControllerParameter[] parameters =>
+            ints == null ? new AnimatorControllerParameter[0] : ints.Keys.Select(k => new AnimatorControllerParameter { name = k }).ToArray();
     }
 }
