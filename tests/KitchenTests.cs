@@ -40,4 +40,32 @@ public class KitchenTests
         game.Play("wait 16" + string.Concat(new[] { 600, 720, 840, 960 }.Select(y => $"; swipe 200 {y} 750 {y}")) + "; wait 2");
         Assert.Equal(10, (int)JObject.Parse(File.ReadAllText(Path.Combine(game.Save, "SaveFile.es3")))["_curr_linggan_exp"]); // global 2003
     }
+
+    [Fact]
+    public void TapsSpeedTheStaffUpAgainAfterALaterGuide()
+    {
+        using var game = new Game();
+        game.SetKitchen(("_total_kitchen_exp", 10), ("_gold", "0")); // the exp bar full: the kitchen level guide shows
+        string shown = game.Play("wait 5; click Canvas/GuildManager/btn_update; wait 1; click Canvas/ui_popup/RestaurantLvUp/btnClose; "
+            + "wait 1; show Canvas/ui_topbar; wait 30; show Canvas/ui_topbar" + string.Concat(Enumerable.Repeat("; tap 375 600; wait 1", 30))
+            + "; show Canvas/ui_topbar; show Canvas/ui_click_effect");
+        var gold = Numbers(shown, "^ *txt_gold \"(\\d+)\"");
+        Assert.True(gold[2] - gold[1] > gold[1] - gold[0], string.Join(",", gold));
+        Assert.Contains("click_effect(Clone)", shown);
+    }
+
+    [Fact]
+    public void TimeInTheBackgroundPaysTheOfflineEarnings()
+    {
+        using var game = new Game();
+        game.SetKitchen(("upmanlv", 2), ("updesklv", 2), ("_gold", "20"), ("guild_update_kitchen", 1));
+        string shown = game.Play("wait 5; pause; wait 600; resume; show Canvas/ui_popup; show Canvas/ui_topbar; "
+            + "click Canvas/ui_popup/OfflinePop/btnClose; show Canvas/ui_topbar");
+        Assert.Contains("lbDesc \"你离开了0小时10分钟\"", shown);
+        int perSec = Numbers(shown, "txt_gold_sec \"(\\d+)/")[0];
+        int earned = perSec * 20 * 600 / 100; // global 1003: 20 % of the gold per second, for 600 s
+        Assert.Contains("lbCnt \"+" + earned + "\"", shown);
+        var gold = Numbers(shown, "^ *txt_gold \"(\\d+)\"");
+        Assert.Equal(earned, gold[1] - gold[0]);
+    }
 }

@@ -12,7 +12,7 @@ namespace CI.HttpClient
 {
     public class HttpClient
     {
-        static readonly Net.HttpClient net = new Net.HttpClient { Timeout = TimeSpan.FromSeconds(5) };
+        static readonly Net.HttpClient net = new Net.HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
         // Sent with every request.
         public IDictionary<string, string> Headers { get; } = new Dictionary<string, string>();

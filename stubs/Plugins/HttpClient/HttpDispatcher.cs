@@ -1,6 +1,6 @@
 // Stand-in for CI.HttpClient's dispatcher: src's IDispatcher contract, run by a hidden object
 // ("HttpClientDispatcher", kept across scenes) whose Update runs the queued actions each frame.
-// So that runs repeat, each frame first waits (up to 5 s, the request timeout) for the requests in
+// So that runs repeat, each frame first waits (up to 30 s, the request timeout) for the requests in
 // flight: a response is handled in the frame after its request.
 using System;
 using System.Collections.Concurrent;
@@ -45,7 +45,7 @@ namespace CI.HttpClient.Core
         {
             Task[] waiting;
             lock (inFlight) { waiting = inFlight.ToArray(); inFlight.Clear(); }
-            if (waiting.Length > 0 && !Task.WaitAll(waiting, TimeSpan.FromSeconds(5)))
+            if (waiting.Length > 0 && !Task.WaitAll(waiting, TimeSpan.FromSeconds(30)))
                 lock (inFlight) foreach (Task t in waiting) if (!t.IsCompleted) inFlight.Add(t);
             while (queue.TryDequeue(out Action action)) action();
         }
