@@ -7,7 +7,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using Newtonsoft.Json.Linq;
 
 sealed class Game : IDisposable
@@ -19,15 +18,20 @@ sealed class Game : IDisposable
 
     public Game()
     {
-        var l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        server = Start("GameServer.dll", port + " " + Data);
-        for (int i = 0; i < 100; i++)
+        for (int attempt = 0; attempt < 5; attempt++)
         {
-            try { new TcpClient("127.0.0.1", port).Dispose(); return; }
-            catch (SocketException) { Thread.Sleep(100); }
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            server = Start("GameServer.dll", port + " " + Data);
+            // its first line says it listens; none when the port was taken meanwhile (it exits)
+            if (server.StandardOutput.ReadLine() != null)
+            {
+                server.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
+                server.StandardError.BaseStream.CopyToAsync(Stream.Null);
+                return;
+            }
         }
         throw new Exception("the game server stand-in did not start");
     }

@@ -130,7 +130,7 @@ public class UpgradeTests
             + $"show Canvas/ui_panels/MainPanel/sp_gold; click {Investor}; wait 0.1; show {Popup}; click {Popup}Investor/btnVideo; wait 0.1; show {Gold}"));
         Assert.Contains("lbCnt \"+1.22K\"", steps[1]); // 306 s (v1: log10(3 + 5) x 2000 - 1500) of 4 gold a second
         Assert.Contains("txt_gold_time \"00:04:58\"", steps[2]); // 300 s, global 5002
-        Assert.Matches("lbDesc \"\\d+s后可再次投资\"", steps[3]);
+        Assert.Matches("lbDesc \"29[78]s后可再次投资\"", steps[3]); // as the timer: 2 s gone, give or take the second's truncation
         Assert.Contains("no click at", steps[3]);
         Assert.Contains("txt_gold \"1.22K\"", steps[3]);
     }
