@@ -32,7 +32,7 @@ public class RedBag : MonoBehaviour
         txt_4.text = LangManager.getStringById(9007);
         txt_wx_name.text = LangManager.getStringById(9008);
         LoginInfoResult login = HttpManager.S.loginInfoResult;
-        if (login != null && !string.IsNullOrEmpty(login.open_id))
+        if (!string.IsNullOrEmpty(login.open_id))
         {
             showWxInfo(login.name, login.headImg);
         }
@@ -81,11 +81,8 @@ public class RedBag : MonoBehaviour
     //微信绑定成功, 显示微信名字
     public void WxLinked(EventData data = null)
     {
-        WXDataUser user = data.data as WXDataUser;
-        if (user != null)
-        {
-            showWxInfo(user.name, user.headImg);
-        }
+        WXDataUser user = (WXDataUser)data.data;
+        showWxInfo(user.name, user.headImg);
     }
 
     public void CallPay(EventData data = null)
