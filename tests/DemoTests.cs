@@ -1,16 +1,13 @@
 // The game's other scripts (J30-J32), each started as its scene would start it: `spawn` of its view into
 // the running game scene, then played through the host and read from what `show` prints.
 using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
+using static Game;
 
 public class DemoTests
 {
     const string Yellow = "RGBA(1.000, 0.922, 0.016, 1.000)", Blue = "RGBA(0.000, 0.000, 1.000, 1.000)",
         Green = "RGBA(0.000, 1.000, 0.000, 1.000)", Red = "RGBA(1.000, 0.000, 0.000, 1.000)";
-
-    static string[] All(string shown, string pattern) =>
-        Regex.Matches(shown, pattern, RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
 
     [Fact]
     public void WorkersCarryEveryTileOfTheTemplateAndEachTapAddsOne()

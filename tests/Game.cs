@@ -4,9 +4,11 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 
 sealed class Game : IDisposable
@@ -71,6 +73,13 @@ sealed class Game : IDisposable
         foreach (var (key, value) in keys) save[key] = JToken.FromObject(value);
         File.WriteAllText(file, save.ToString());
     }
+
+    /// <summary>A key of the game's save, as an int.</summary>
+    public int Saved(string key) => (int)JObject.Parse(File.ReadAllText(Path.Combine(Save, "SaveFile.es3")))[key];
+
+    /// <summary>The first group of each match of the pattern, line by line, in what the host printed.</summary>
+    public static string[] All(string shown, string pattern) =>
+        Regex.Matches(shown, pattern, RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
 
     /// <summary>A save past the tutorial, on tables v1, last online now, with these keys too.</summary>
     public void SetKitchen(params (string key, object value)[] keys)

@@ -1,9 +1,7 @@
 // The kitchen's staff, buffs, bubbles and time away as a player plays them, through the host, each
 // from a save past the tutorial set up for its case.
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Newtonsoft.Json.Linq;
 using Xunit;
 
 public class KitchenTests
@@ -38,7 +36,7 @@ public class KitchenTests
             ("guild_click_linggan_dengpao_finished", 1), ("guild_update_kitchen", 1));
         // the bubble shows 5 to 10 s after the kitchen is built; swipes sweep the kitchen
         game.Play("wait 16" + string.Concat(new[] { 600, 720, 840, 960 }.Select(y => $"; swipe 200 {y} 750 {y}")) + "; wait 2");
-        Assert.Equal(10, (int)JObject.Parse(File.ReadAllText(Path.Combine(game.Save, "SaveFile.es3")))["_curr_linggan_exp"]); // global 2003
+        Assert.Equal(10, game.Saved("_curr_linggan_exp")); // global 2003
     }
 
     [Fact]

@@ -4,18 +4,13 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Newtonsoft.Json.Linq;
 using Xunit;
+using static Game;
 
 public class MorePlayTests
 {
     static readonly (string, object) Played = ("guildonce", 1);
     static (string, object) JustOnline => ("_latesttOnlineTime", DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString());
-
-    static string[] All(string shown, string pattern) =>
-        Regex.Matches(shown, pattern, RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
-
-    static int Saved(Game game, string key) => (int)JObject.Parse(File.ReadAllText(Path.Combine(game.Save, "SaveFile.es3")))[key];
 
     [Fact]
     public void TutorialPaysTheStartingGoldHoldsTheStaffAndReportsEachStep()
@@ -56,12 +51,12 @@ public class MorePlayTests
         const string Upgrade = "wait 5; click Canvas/ui_panels/MainPanel/down/btn0; wait 0.5";
         game.Play(Upgrade);
         Assert.DoesNotContain("[Ads]", game.Log);
-        Assert.True(Saved(game, "so_forceTime") > 100);
+        Assert.True(game.Saved("so_forceTime") > 100);
         game.SetSave(("so_forceTime", 180));
         game.Play(Upgrade);
         Assert.Single(All(game.Log, "^(\\[Ads\\] full-screen video plays)"));
-        Assert.InRange(Saved(game, "so_forceTime"), 0, 1);
-        Assert.Equal(180, Saved(game, "so_forceTimeTan")); // global 7002 x 7004 / 100
+        Assert.InRange(game.Saved("so_forceTime"), 0, 1);
+        Assert.Equal(180, game.Saved("so_forceTimeTan")); // global 7002 x 7004 / 100
     }
 
     [Fact]
@@ -105,7 +100,7 @@ public class MorePlayTests
         game.SetSave(Played, JustOnline, ("updesklv", 3), ("upmanlv", 3), ("_kitchen_starexp_dayMax", 0),
             ("today", DateTime.Today.AddDays(-1).ToShortDateString()));
         string shown = game.Play("wait 5; click Canvas/ui_panels/MainPanel/sp_gold/btn_gold; wait 0.5; show Canvas/ui_popup/Investor/btnVideo");
-        Assert.Equal(100, Saved(game, "_kitchen_starexp_dayMax")); // global 4002
+        Assert.Equal(100, game.Saved("_kitchen_starexp_dayMax")); // global 4002
         Assert.InRange(int.Parse(All(shown, "lbexpCnt \"\\+(\\d+)\"").Single()), 5, 10); // global 4001, up to the cap
     }
 

@@ -5,12 +5,10 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Game;
 
 public class PanelTests
 {
-    static string[] All(string shown, string pattern) =>
-        Regex.Matches(shown, pattern, RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
-
     [Fact]
     public void ExpressAdUnderAPopupIsShownCountedClickedAndHidden()
     {

@@ -15,9 +15,8 @@ public class UpgradeTests
     static Game Start(params (string, object)[] keys)
     {
         var game = new Game();
-        game.SetSave(new (string, object)[] { ("xlsdataver", "v1"), ("difficult", "difficult_1"), ("guildstep", 4),
-            ("guild_click_linggan_dengpao", 1), ("guild_click_star", 1), ("guild_update_kitchen", 1), ("today", Today),
-            ("_latesttOnlineTime", DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString()) }.Concat(keys).ToArray());
+        game.SetKitchen(("guild_click_linggan_dengpao", 1), ("guild_click_star", 1), ("guild_update_kitchen", 1), ("today", Today));
+        game.SetSave(keys);
         return game;
     }
 
