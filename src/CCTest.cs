@@ -16,10 +16,10 @@ public class CCTest : MonoBehaviour
         hor = Input.GetAxis("Horizontal");
         ver = Input.GetAxis("Vertical");
         // Axis input is -1..1 on X and Z. SimpleMove ignores Y and applies gravity itself.
-        cc.SimpleMove(new Vector3(hor, 0, ver) * speed * 10 * Time.deltaTime);
+        cc.SimpleMove(new Vector3(hor, 0, ver) * speed * 10);
     }
 
-    void onControllerConlliderHit(ControllerColliderHit hit)
+    void OnControllerColliderHit(ControllerColliderHit hit)
     {
         Debug.Log("onControllerConlliderHit");
         hit.transform.GetComponent<Rigidbody>().AddForce(Vector3.one);

@@ -25,7 +25,7 @@ public class CommonBtnVideo : MonoBehaviour {
         {
             expObj.SetActive(true);
             var gData = xls.globalData.getItem(4001);
-            addRandExp = new System.Random().Next(gData.valuearr[0], gData.valuearr[1]);
+            addRandExp = new System.Random().Next(gData.valuearr[0], gData.valuearr[1] + 1);
             addRandExp = Math.Min(GameManager.km.kitchen_starExp_dayMax, addRandExp);
 			Debuger.IDebug.Log("Init VideoSucc???", addRandExp);
             lbexpCnt.text = LangManager.getStringById(4003, addRandExp);

@@ -300,7 +300,7 @@ public class Desk : MonoBehaviour
         if (go_inpotfood)
         {
             GameObject.Destroy(go_inpotfood);
-            go_inpotfood.transform.DOKill(true);
+            go_inpotfood.transform.DOKill();
             go_inpotfood = null;
         }
     }

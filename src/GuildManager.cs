@@ -43,6 +43,11 @@ public class GuildManager : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        EasyTouch.On_SimpleTap -= new EasyTouch.SimpleTapHandler(clickStage);
+    }
+
     public bool isAlreadyGuild()
     {
         if (ES3.KeyExists(guildonce))

@@ -103,13 +103,13 @@ public class HttpManager
             Debuger.IDebug.Log("sendRegister back????==="+ newAccountForce.ToString());
             string str_RegInfoRes = rs.ReadAsString();
             regInfoResult = JsonConvert.DeserializeObject<RegInfoResult>(str_RegInfoRes);
-            if (regInfoResult.code == 0)
+            if (regInfoResult?.code == 0)
             {
                 Debuger.IDebug.Log("注册成功 back ",regInfoResult.data.userId);
                 ES3.Save<string>(str_RegInfoResult, str_RegInfoRes);
                 sendlogin();
             }
-            else if (regInfoResult.code == 10017)
+            else if (regInfoResult?.code == 10017)
             {
                 Eee.off(WXEVENT.WxAuthSucc, startFindAccount);
                 Eee.on(WXEVENT.WxAuthSucc, startFindAccount);
@@ -196,7 +196,7 @@ public class HttpManager
         {
             Debuger.IDebug.Log("登陆 back");
             loginInfoResult = JsonConvert.DeserializeObject<LoginInfoResult>(rs.ReadAsString());
-            if (loginInfoResult.code == 0)
+            if (loginInfoResult?.code == 0)
             {
                 client.Headers["beegosessionID"] = loginInfoResult.beegosessionID;
                 isLoginSucc = true;
@@ -342,9 +342,9 @@ public class HttpManager
         {
             Debuger.IDebug.Log(server_game + url_GetRtDimond + "*************** back", rs.ReadAsString());
             GetDiamondInfoResult res = JsonConvert.DeserializeObject<GetDiamondInfoResult>(rs.ReadAsString());
-            GameManager.diamond = res.coin_balance;
                 if (res.code == 0)
                 {
+                    GameManager.diamond = res.coin_balance;
                     Eee.Invoke(UIEvent.diamond_changed);
                }
         }, null);

@@ -99,7 +99,7 @@ public class KCtrl : MonoBehaviour {
         }
         else
         {
-            Debug.LogError("可能到底了   没找到 upfoodData id=" + GameManager.upfoodData.id);
+            Debug.LogError("可能到底了   没找到 upfoodData id=" + GameManager.upfoodData?.id);
         }
     }
 
@@ -191,7 +191,7 @@ public class KCtrl : MonoBehaviour {
         }
         else
         {
-            Debug.LogError("可能到底了   没找到 updeskData id=" + GameManager.updeskData.id);
+            Debug.LogError("可能到底了   没找到 updeskData id=" + GameManager.updeskData?.id);
         }
     }
 
@@ -221,7 +221,7 @@ public class KCtrl : MonoBehaviour {
         }
         else
         {
-            Debug.LogError("可能到底了   没找到 upmanData id=" + GameManager.upmanData.id + "__" + GameManager.total_upman_id);
+            Debug.LogError("可能到底了   没找到 upmanData id=" + GameManager.upmanData?.id + "__" + GameManager.total_upman_id);
         }
     }
 

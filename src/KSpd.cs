@@ -137,5 +137,6 @@ public class KSpd : MonoBehaviour
             CancelInvoke ("spdUpdate");
             CancelInvoke ("clickspdupOver");
             Eee.off(UIEvent.add_spd, doubleSpd);
+            Eee.off(UIEvent.normal_spd, normalSpd);
         }
     }

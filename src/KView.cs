@@ -293,6 +293,7 @@ public class KView : MonoBehaviour
             cleanScene ();
             StartCoroutine (initScene ());
             initLinaGan ();
+            Eee.on (UIEvent.twolv_update, twolv_update);
         }
 
         public void cleanScene()

@@ -138,7 +138,6 @@ public class ManHead : MonoBehaviour
     private void pickDiamond()
     {
         deleteDiamond();
-        GameManager.total_diamond_in_scene = GameManager.total_diamond_in_scene - 1;
         if(ES3.KeyExists("guild_click_diamond_finished") == false)
         {
             ES3.Save("guild_click_diamond_finished" , 1);

@@ -37,6 +37,7 @@ public class NumberIncreaseAni : MonoBehaviour {
     {
         startSwitch = false;
         curValue = endValue;
+        RefreshNumber();
         Debuger.IDebug.Log("动画结束", startValue, endValue);
     }
     private void RefreshNumber()

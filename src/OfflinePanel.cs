@@ -52,7 +52,7 @@ public class OfflinePanel : BasePopPanel {
         leftDeltaTime = time;
         int hour = (Int32)time / 3600;
         int min = ((Int32)time % 3600) / 60;
-        var offlineCertainTime = System.Numerics.BigInteger.Multiply(System.Numerics.BigInteger.Parse(xls.globalData.getItem(1003).value.ToString()), System.Numerics.BigInteger.Parse(leftDeltaTime.ToString()));
+        var offlineCertainTime = System.Numerics.BigInteger.Multiply(System.Numerics.BigInteger.Parse(xls.globalData.getItem(1003).value.ToString()), new System.Numerics.BigInteger(leftDeltaTime));
         //计算之后乘以1%
         var getAward = System.Numerics.BigInteger.Divide(System.Numerics.BigInteger.Multiply(Gongshi.goldEverySec(), offlineCertainTime), System.Numerics.BigInteger.Parse("100"));
         totalGet = getAward;

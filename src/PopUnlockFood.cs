@@ -39,7 +39,7 @@ public class PopUnlockFood : MonoBehaviour
 
         txt_0.text = LangManager.getStringById(107);
         txt_1.text = LangManager.getStringById(eatData.name);
-        txt_2.text = "+" + Math.Floor(eatData.price / foodeatData.getItem(1).price) * 100 + "%";
+        txt_2.text = "+" + Math.Floor(eatData.price * 100 / foodeatData.getItem(1).price) + "%";
         txt_3.text = LangManager.getStringById(108);
         txt_5.text = LangManager.getStringById(109);
         btn_get.Init(UIEvent.CommonVideoBtn_UnlockFood, GameManager.upfoodData.button + GameManager.upfoodData.buttonP.getUnitString());

@@ -12,6 +12,12 @@ public class RedPoint : MonoBehaviour {
         }
     }
 
+    void OnDestroy()
+    {
+        Eee.off(UIEvent.update_star_exp, exp_update);
+        Eee.off(UIEvent.update_kitchen_starlv, exp_update);
+    }
+
     void exp_update(EventData ed = null)
     {
         int ep = GameManager.km.kitchen_starExp;

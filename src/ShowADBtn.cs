@@ -17,10 +17,10 @@ public class ShowADBtn : MonoBehaviour
         if (day == "")
         {
             hideAdBtn();
-            day = DateTime.Today.ToShortDateString();
             txt_gold.text = LangManager.getStringById(111);
             type = int.Parse(gameObject.name.Substring(3, 1));
         }
+        day = DateTime.Today.ToShortDateString();
     }
 
     int getTodayTimes()

@@ -30,6 +30,7 @@ public class StarLvUpPanel : BasePopPanel
         base.RemoveEvent();
         btnClose.onClick.RemoveAllListeners();
         btnUp.onClick.RemoveAllListeners();
+        Eee.off(AnimationEvent.AnimationOver, StarAnimOver);
     }
 
     protected override void InitEvent()

@@ -60,13 +60,19 @@ public class TestTool : MonoBehaviour
         delobj.Find("del_all").GetComponent<Button>().onClick.AddListener(() => { ES3.DeleteFile(); });
         delobj.Find("add_diamond").GetComponent<Button>().onClick.AddListener(() => { HttpManager.S.AddRtDimond(800); });
         delobj.Find("del_gold").GetComponent<Button>().onClick.AddListener(() => { GameManager.kc.cleanGold(); });
-        delobj.Find("hide_ui").GetComponent<Button>().onClick.AddListener(() => { GameObject.Find("Canvas").SetActive(!GameObject.Find("Canvas").activeSelf); ; });
+        GameObject canvas = GameObject.Find("Canvas");
+        delobj.Find("hide_ui").GetComponent<Button>().onClick.AddListener(() => { canvas.SetActive(!canvas.activeSelf); ; });
         // The amount is a 1 followed by many zeros, far beyond long, so it has to be parsed as a
         // BigInteger.
         delobj.Find("add_gold").GetComponent<Button>().onClick.AddListener(() => { BigInteger bigStr1 = BigInteger.Parse("100000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000"); GameManager.kc.addGold(bigStr1, true); });
 
         SDKManager.S.getInstallName();
         Eee.Invoke(UIEvent.show_log, APKManager.adv_id);
+    }
+
+    void OnDestroy()
+    {
+        Eee.off(UIEvent.show_log, showLog);
     }
 
     private void showLog(EventData ed)

@@ -28,6 +28,12 @@ public class TimerMoverCtrl : MonoBehaviour
         transform.localScale = Vector3.one;
         leftTime = (int)data.data;
         TimeMoving();
+        CancelInvoke("TimeMoving");
         InvokeRepeating("TimeMoving", 1, 1);
+    }
+
+    void OnDestroy()
+    {
+        Eee.off(type, StartTimeMoving);
     }
 }

@@ -660,5 +660,7 @@ public class UIMainView : BasePanel
         Eee.off(UIEvent.twolv_update, twolv_update);
         Eee.off(UIEvent.update_star_exp, update_star_exp);
         Eee.off(UIEvent.diamond_changed, showDiamond);
+        Eee.off(SDKEvent.VideoSucc, VideoUpdate);
+        Eee.off(SDKEvent.VideoReLoad, VideoClose);
     }
 }

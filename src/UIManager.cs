@@ -120,7 +120,7 @@ public class UIManager
         {
             panel.transform.localScale = Vector3.one;
             int index = panel.GetSiblingIndex();
-            popUpBg.transform.SetSiblingIndex(ui_popup.childCount - 2);
+            popUpBg.transform.SetSiblingIndex(Mathf.Max(0, index - 2));
             if (ui_popup.childCount <= 2)
             {
                 popUpBg.gameObject.SetActive(false);

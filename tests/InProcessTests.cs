@@ -82,6 +82,18 @@ public class InProcessTests
     }
 
     [Fact]
+    public void HeldAxisMovesTheCharacterAtItsSpeedASecond()
+    {
+        var cc = new GameObject("CCTest").AddComponent<CharacterController>();
+        cc.gameObject.AddComponent<CCTest>();
+        Input.HostSetAxis("Horizontal", 1);
+        try { Host.Run(1f); }
+        finally { Input.HostSetAxis("Horizontal", 0); }
+        Assert.Equal(30f, cc.transform.position.x, 0.5f); // speed 3 x 10 a second; SimpleMove applies the frame time
+        UnityEngine.Object.Destroy(cc.gameObject);
+    }
+
+    [Fact]
     public void TablesEventsAndStringsAnswerTheirPublicCalls()
     {
         Assert.Equal(200, globalData.getItem(21).value);

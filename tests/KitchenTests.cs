@@ -57,8 +57,9 @@ public class KitchenTests
     {
         using var game = new Game();
         game.SetKitchen(("upmanlv", 2), ("updesklv", 2), ("_gold", "20"), ("guild_update_kitchen", 1));
-        string shown = game.Play("wait 5; pause; wait 600; resume; show Canvas/ui_popup; show Canvas/ui_topbar; "
-            + "click Canvas/ui_popup/OfflinePop/btnClose; show Canvas/ui_topbar");
+        string shown = game.Play("wait 5; pause; wait 600; resume; show Canvas/ui_topbar; click Canvas/ui_topbar/TopBar(Clone)/up/btn_set; "
+            + "wait 1; click Canvas/ui_popup/Set/btnClose; wait 1; show Canvas/ui_popup; click Canvas/ui_popup/OfflinePop/btnClose; show Canvas/ui_topbar");
+        Assert.Contains("ui_popup\n  popBg\n  OfflinePop\n", shown); // the settings closed over it: the backdrop goes back under it
         Assert.Contains("lbDesc \"你离开了0小时10分钟\"", shown);
         int perSec = Numbers(shown, "txt_gold_sec \"(\\d+)/")[0];
         int earned = perSec * 20 * 600 / 100; // global 1003: 20 % of the gold per second, for 600 s

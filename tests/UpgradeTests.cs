@@ -33,7 +33,7 @@ public class UpgradeTests
         Assert.Contains("txt_gold \"65\"", steps[1]); // upfood row 2
         Assert.Contains("txt_gold \"150\"", steps[1]); // 200 - row 1's 50
         Assert.Contains("txt_1 \"青椒肉丝\"", steps[2]); // row 3 unlocks dish 2
-        Assert.Contains("txt_2 \"+100%\"", steps[2]); // its price 15 over dish 1's 10, floored
+        Assert.Contains("txt_2 \"+150%\"", steps[2]); // its price 15 over dish 1's 10
         Assert.Contains("lbdes \"505\"", steps[2]); // row 3's button
         Assert.Contains("txt_gold \"590\"", steps[3]); // 150 - 65 + 505
     }
@@ -113,7 +113,7 @@ public class UpgradeTests
         using var game = Start(("updesklv", 3), ("upmanlv", 3), ("_kitchen_starexp", 7), ("_kitchen_starexp_dayMax", 3));
         var steps = Steps(game.Play($"wait 5; click {Investor}; wait 0.1; show {Popup}; click {Popup}Investor/btnVideo; wait 0.1; "
             + $"show {Down}btn_star; click {Down}btn_star; wait 0.1; show {Popup}; click {Popup}StarUpPop/btnUp; wait 1; show {Popup}; show {Down}btn_star"));
-        Assert.Contains("lbexpCnt \"+3\"", steps[1]); // the day's cap, not 5..10 (global 4001)
+        Assert.Contains("lbexpCnt \"+3\"", steps[1]); // the day's cap, not 5..11 (global 4001)
         Assert.Contains("red [30x30]", steps[2]);
         Assert.Contains("txtNextNeed \"10/10\"", steps[3]); // star row 1 needs 10
         Assert.Contains("lbTitle \"1星餐厅\"", steps[4]);
