@@ -113,7 +113,7 @@ public class UpgradeTests
         using var game = Start(("updesklv", 3), ("upmanlv", 3), ("_kitchen_starexp", 7), ("_kitchen_starexp_dayMax", 3));
         var steps = Steps(game.Play($"wait 5; click {Investor}; wait 0.1; show {Popup}; click {Popup}Investor/btnVideo; wait 0.1; "
             + $"show {Down}btn_star; click {Down}btn_star; wait 0.1; show {Popup}; click {Popup}StarUpPop/btnUp; wait 1; show {Popup}; show {Down}btn_star"));
-        Assert.Contains("lbexpCnt \"+3\"", steps[1]); // the day's cap, not 5..11 (global 4001)
+        Assert.Contains("lbexpCnt \"+3\"", steps[1]); // the day's cap, not 5..10 (global 4001)
         Assert.Contains("red [30x30]", steps[2]);
         Assert.Contains("txtNextNeed \"10/10\"", steps[3]); // star row 1 needs 10
         Assert.Contains("lbTitle \"1星餐厅\"", steps[4]);
