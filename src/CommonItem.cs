@@ -9,7 +9,7 @@ public class CommonItem : MonoBehaviour {
     public Text lbCnt;
     public void InitItem(xls.upkitchenData itemD)
     {
-        lbCnt.text = LangManager.getStringById(4003, StringUtil.getValidString(Gongshi.goldEverySec() * (System.Numerics.BigInteger)GameManager.upkitchenData.reward));
+        lbCnt.text = LangManager.getStringById(4003, StringUtil.getValidString(Gongshi.goldEverySec() * GameManager.upkitchenData.reward));
         bool showIcon = itemD.unlockID>0;
         bg.gameObject.SetActive(showIcon);
         if (showIcon)

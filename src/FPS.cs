@@ -12,7 +12,7 @@ public class FPS : MonoBehaviour
         lastInterval = Time.realtimeSinceStartup;
         frames = 0;
         Application.targetFrameRate = 60; //将目标帧率设置为60帧
-        BigInteger a = BigInteger.Parse("10000");
+        BigInteger a = 10000;
         Debuger.IDebug.Log("测试",StringUtil.getValidString(a));
     }
    

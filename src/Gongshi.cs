@@ -9,7 +9,7 @@ public class Gongshi
     public static System.Numerics.BigInteger foodToGold(System.Numerics.BigInteger threeDeskGold, System.Numerics.BigInteger foodeatGold, System.Numerics.BigInteger upfoodGold, System.Numerics.BigInteger manGold, System.Numerics.BigInteger manGoldFWY)
     {
         // Dividing last means integer truncation happens only once, after the full product.
-        return GameManager.doubleGold * foodeatGold * upfoodGold * threeDeskGold * (manGold + manGoldFWY) / (System.Numerics.BigInteger)1000000;
+        return GameManager.doubleGold * foodeatGold * upfoodGold * threeDeskGold * (manGold + manGoldFWY) / 1000000;
     }
 
     /// <summary>食材一秒获得的金币
@@ -19,12 +19,12 @@ public class Gongshi
     {
         // Multiplies all three values before dividing by 1,000,000 so small factors are not
         // truncated to zero.
-        System.Numerics.BigInteger sec = GameManager.getBigInt(GameManager.updeskData.sec, GameManager.updeskData.unitS) * GameManager.getBigInt(GameManager.upfoodData.sec, GameManager.upfoodData.unitS) * GameManager.getBigInt(GameManager.upmanData.sec, GameManager.upmanData.unitS)/ (System.Numerics.BigInteger)1000000;
+        System.Numerics.BigInteger sec = GameManager.getBigInt(GameManager.updeskData.sec, GameManager.updeskData.unitS) * GameManager.getBigInt(GameManager.upfoodData.sec, GameManager.upfoodData.unitS) * GameManager.getBigInt(GameManager.upmanData.sec, GameManager.upmanData.unitS)/ 1000000;
         Debuger.IDebug.Log("之前", sec);
         // The star bonus is a percentage: increase 20 gives x120 / 100, so 50 becomes 60. With no
         // star row the bonus is 0.
-        sec *= System.Numerics.BigInteger.Parse(((GameManager.starData == null ? 0 : GameManager.starData.increase) + 100).ToString());
-        sec /= System.Numerics.BigInteger.Parse("100");
+        sec *= (GameManager.starData == null ? 0 : GameManager.starData.increase) + 100;
+        sec /= 100;
         Debuger.IDebug.Log("之后", sec);
         return sec;
     }

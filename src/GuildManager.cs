@@ -386,7 +386,7 @@ public class GuildManager : MonoBehaviour
 
 
                 //加钱
-                GameManager.addGold((System.Numerics.BigInteger)globalData.getItem(21).value, true);
+                GameManager.addGold(globalData.getItem(21).value, true);
 
                 Invoke("nextGuild", 1f);
 

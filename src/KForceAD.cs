@@ -15,7 +15,7 @@ public class KForceAD : MonoBehaviour
     {
         S = this;
         startForceAD();
-        Eee.on(UIEvent.twolv_update, new DelegateEvent.EventHandler(this.twolv_update));
+        Eee.on(UIEvent.twolv_update, twolv_update);
     }
 
     private void twolv_update(EventData ed = null)
@@ -30,7 +30,7 @@ public class KForceAD : MonoBehaviour
             GameManager.getTwolv()
             >= xls.globalData.getItem(7001).value)
         {
-            IDebug.Log(new object[] { "+++++++++++++++++开始触发强弹" });
+            IDebug.Log("+++++++++++++++++开始触发强弹");
 
             isAlreadyForceAD = true;
             if (ES3.KeyExists(so_forceTime))
@@ -60,7 +60,7 @@ public class KForceAD : MonoBehaviour
 
     private void addForceTime()
     {
-        IDebug.Log(new object[] { "addForceTime----------", forceTime, forceTimeTan });
+        IDebug.Log("addForceTime----------", forceTime, forceTimeTan);
         forceTime++;
         ES3.Save<int>(so_forceTime, forceTime);
     }
@@ -82,7 +82,7 @@ public class KForceAD : MonoBehaviour
     {
         if (canForceVideoAD())
         {
-            IDebug.Log(new object[] { "++++++++触发强弹广告" });
+            IDebug.Log("++++++++触发强弹广告");
             SDKManager.S.ShowExpAd_FullScreen(null);
             cleanForceTime();
         }

@@ -17,11 +17,7 @@ public class KMan : KBase
     private IEnumerator addLinShi(int num)
     {
         int highest_lv = GameManager.upmanData.allcooker[0][0];
-        Debuger.IDebug.Log(new object[]
-        {
-            "来了临时工:",
-            num
-        });
+        Debuger.IDebug.Log("来了临时工:", num);
         for (int i = 0; i < num; i++)
         {
             this.addCook(highest_lv, true).setLinShiCookTimes();
@@ -36,12 +32,7 @@ public class KMan : KBase
         {
             if (allcooker[i] == man)
             {
-                Debuger.IDebug.Log(new object[]
-                {
-                    "+++++++清除这个临时弓",
-                    i,
-                    man
-                });
+                Debuger.IDebug.Log("+++++++清除这个临时弓", i, man);
                 man.clean();
                 allcooker.RemoveAt(i);
                 break;
@@ -51,11 +42,7 @@ public class KMan : KBase
 
     public Man addCook(int lv, bool islinshi = false)
     {
-        Debuger.IDebug.Log(new object[]
-        {
-            "增加一个厨师等级=",
-            lv
-        });
+        Debuger.IDebug.Log("增加一个厨师等级=", lv);
         GameObject go_man = AssetManager.LoadAssetInRoot("prefabs/man/man");
         go_man.transform.SetParent(this.go);
 
@@ -68,13 +55,9 @@ public class KMan : KBase
         {
             bornPos = getBornPos();
         }
-        Debuger.IDebug.LogWarning(new object[]
-        {
-                "出身点",
-                bornPos
-        });
+        Debuger.IDebug.LogWarning("出身点", bornPos);
         go_man.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
-        go_man.transform.position = new Vector3((float)(-(float)bornPos.y), 0f, (float)(-(float)bornPos.x));
+        go_man.transform.position = new Vector3(-bornPos.y, 0f, -bornPos.x);
 
         GameObject bodyPrefab = AssetManager.LoadAsset("upman/cook/chef_zong");
         bodyPrefab.transform.SetParent(go_man.transform);
@@ -98,7 +81,7 @@ public class KMan : KBase
         KMan.id++;
         go_man.name = "chef_" + KMan.id;
         man.setBornPos(bornPos.y, bornPos.x);
-        go_man.transform.position = new Vector3((float)(-(float)bornPos.y), 0f, (float)(-(float)bornPos.x));
+        go_man.transform.position = new Vector3(-bornPos.y, 0f, -bornPos.x);
         return man;
     }
 
@@ -119,18 +102,10 @@ public class KMan : KBase
             {
                 allcooker[a].lv = lv + 1;
                 int newartlv = xls.manlvData.getItem(1000 + lv + 1).res;
-                Debuger.IDebug.Log(new object[]
-                {
-                        "升级一个厨师 等级===",
-                        lv + 1
-                });
+                Debuger.IDebug.Log("升级一个厨师 等级===", lv + 1);
                 if (newartlv != allcooker[a].artlv)
                 {
-                    Debuger.IDebug.Log(new object[]
-                    {
-                            "升级一个厨师 art===",
-                            newartlv
-                    });
+                    Debuger.IDebug.Log("升级一个厨师 art===", newartlv);
                     allcooker[a].artlv = newartlv;
                     showBodyByName(allcooker[a].body, "chef_" + newartlv);
                 }
@@ -142,17 +117,12 @@ public class KMan : KBase
 
     public void addWaiter(int lv)
     {
-        Debuger.IDebug.Log(new object[]
-        {
-            "增加一个服务员等级=",
-            lv
-        });
+        Debuger.IDebug.Log("增加一个服务员等级=", lv);
         GameObject go_man = AssetManager.LoadAssetInRoot("prefabs/man/man");
-        Transform transform = go_man.transform;
-        transform.SetParent(this.go);
+        go_man.transform.SetParent(this.go);
         go_man.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
         Vector2Int bornPos = getBornPosWaiter();
-        go_man.transform.position = new Vector3((float)(-(float)bornPos.y), 0f, (float)(-(float)bornPos.x));
+        go_man.transform.position = new Vector3(-bornPos.y, 0f, -bornPos.x);
         GameObject bodyPrefab = AssetManager.LoadAsset("upman/cook/waiter_zong");
         bodyPrefab.transform.SetParent(go_man.transform);
         bodyPrefab.transform.localPosition = new Vector3(0f, 0f, 0f);
@@ -171,7 +141,7 @@ public class KMan : KBase
         GameObject go_man = AssetManager.LoadAssetInRoot("prefabs/man/man");
         go_man.transform.parent = this.go;
         Vector2Int bornPos = new Vector2Int(0, 0);
-        go_man.transform.position = new Vector3((float)(-(float)bornPos.y), 0f, (float)(-(float)bornPos.x));
+        go_man.transform.position = new Vector3(-bornPos.y, 0f, -bornPos.x);
         GameObject bodyPrefab = AssetManager.LoadAsset("upman/cook/gongren");
         bodyPrefab.transform.parent = go_man.transform;
         bodyPrefab.transform.localPosition = new Vector3(0f, 0f, 0f);
@@ -189,11 +159,7 @@ public class KMan : KBase
         {
             if (allwaiter[a].lv == lv)
             {
-                Debuger.IDebug.Log(new object[]
-                {
-                        "升级一个服务员 等级===",
-                        lv + 1
-                });
+                Debuger.IDebug.Log("升级一个服务员 等级===", lv + 1);
                 allwaiter[a].lv = lv + 1;
                 int newartlv = xls.manlvData.getItem(2000 + lv + 1).res;
                 if (newartlv != allwaiter[a].artlv)
@@ -232,7 +198,7 @@ public class KMan : KBase
     }
     public void showMan()
     {
-        this.born_jiange = (float)xls.globalData.getItem(16).value* 0.001f;
+        this.born_jiange = xls.globalData.getItem(16).value* 0.001f;
         StartCoroutine(showManAsync());
         StartCoroutine(showWaiterAsync());
     }

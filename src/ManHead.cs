@@ -75,11 +75,11 @@ public class ManHead : MonoBehaviour
 
             changeHeadShow();
 
-            gameObject.transform.gameObject.SetActive(false);
+            gameObject.SetActive(false);
             return;
 
         }
-        gameObject.transform.gameObject.SetActive(true);
+        gameObject.SetActive(true);
 
         if (currState != HeadState.diamond && currState != HeadState.linggan)
         {
@@ -90,7 +90,7 @@ public class ManHead : MonoBehaviour
         {
             vp_Timer.In(2f, () => {
 
-                go_heads[2].SetActive(false); ;
+                go_heads[(int)HeadState.lvup].SetActive(false);
             });
         }
 

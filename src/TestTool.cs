@@ -64,7 +64,7 @@ public class TestTool : MonoBehaviour
         delobj.Find("hide_ui").GetComponent<Button>().onClick.AddListener(() => { canvas.SetActive(!canvas.activeSelf); ; });
         // The amount is a 1 followed by many zeros, far beyond long, so it has to be parsed as a
         // BigInteger.
-        delobj.Find("add_gold").GetComponent<Button>().onClick.AddListener(() => { BigInteger bigStr1 = BigInteger.Parse("100000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000"); GameManager.kc.addGold(bigStr1, true); });
+        delobj.Find("add_gold").GetComponent<Button>().onClick.AddListener(() => { GameManager.kc.addGold(BigInteger.Parse("100000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000"), true); });
 
         SDKManager.S.getInstallName();
         Eee.Invoke(UIEvent.show_log, APKManager.adv_id);

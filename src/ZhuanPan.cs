@@ -80,7 +80,7 @@ public class ZhuanPan : MonoBehaviour
 
             total_qz += rewards[i][1];
 
-            GameObject go = GameObject.Instantiate(pre) as GameObject;
+            GameObject go = GameObject.Instantiate(pre);
             go.transform.SetParent(sp_eight);
             go.transform.localScale = Vector3.one;
             go.SetActive(true);
