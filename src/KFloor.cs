@@ -84,11 +84,7 @@ public class KFloor : KBase
         {
             return dict_items[mapeditId.ToString()];
         }
-        IDebug.LogError(new object[]
-        {
-            "getItemByMapId::::::::::::::::::::::::::",
-            mapeditId
-        });
+        IDebug.LogError("getItemByMapId::::::::::::::::::::::::::", mapeditId);
         return null;
     }
 
@@ -97,26 +93,20 @@ public class KFloor : KBase
         xls.itemData item = getItemByMapId(mapeditId);
         if (item != null && item.res != "")
         {
-            int iitemlv = GameManager.getSheBeiLv(item);
+            int itemlv = GameManager.getSheBeiLv(item);
             if (item.mapid == 461)
             {
-                IDebug.Log(new object[]
-                {
-                    mapeditId,
-                    GameManager.km.total_upkitchen_lv,
-                    " mapeditId showSheBei lv===============",
-                    iitemlv
-                });
+                IDebug.Log(mapeditId, GameManager.km.total_upkitchen_lv, " mapeditId showSheBei lv===============", itemlv);
             }
-            if (iitemlv >= 0)
+            if (itemlv >= 0)
             {
                 GameObject go_sb = AssetManager.LoadAssetInRoot("prefabs/desk/shebei");
                 go_sb.transform.parent = this.go_shebei;
                 go_sb.name = i + "_" + j;
                 go_sb.name = mapeditId.ToString();
-                go_sb.transform.localPosition = new Vector3((float)(-(float)i), 0f, (float)(-(float)j));
-                go_sb.transform.localEulerAngles = new Vector3(0f, (float)(angle * 90 + 90), 0f);
-                GameObject go_art = AssetManager.LoadAsset("shebei/" + item.res + (iitemlv + 1).ToString());
+                go_sb.transform.localPosition = new Vector3(-i, 0f, -j);
+                go_sb.transform.localEulerAngles = new Vector3(0f, angle * 90 + 90, 0f);
+                GameObject go_art = AssetManager.LoadAsset("shebei/" + item.res + (itemlv + 1).ToString());
                 go_art.transform.parent = go_sb.transform.Find("art");
                 go_art.transform.localEulerAngles = default(Vector3);
                 go_art.transform.localPosition = default(Vector3);
@@ -146,13 +136,7 @@ public class KFloor : KBase
     {
         for (int k = 0; k < notwalk.Count; k++)
         {
-            IDebug.Log(new object[]
-            {
-                "setwalkableAround angleangleangleangleangle angle ",
-                k,
-                notwalk[k].Count,
-                notwalk.Count
-            });
+            IDebug.Log("setwalkableAround angleangleangleangleangle angle ", k, notwalk[k].Count, notwalk.Count);
             int yy = notwalk[k][1];
             int xx = notwalk[k][0];
             if (angle == 0)
@@ -191,13 +175,7 @@ public class KFloor : KBase
     {
         xls.itemData item = xls.itemData.getItem(unlockID);
         List<Transform> s_trans = this.getShebeis(item.mapid.ToString());
-        IDebug.Log(new object[]
-        {
-            s_trans.Count,
-            "///////////////////////////////updateSheBei",
-            unlockID,
-            item.mapid
-        });
+        IDebug.Log(s_trans.Count, "///////////////////////////////updateSheBei", unlockID, item.mapid);
         for (int i = 0; i < s_trans.Count; i++)
         {
             Transform tran = s_trans[i];
@@ -248,7 +226,7 @@ public class KFloor : KBase
             l_id = GameManager.kitchenData.floor4;
         }
         GameObject go = AssetManager.LoadAsset(KView.floorglass[1] + "/" + xls.itemData.getItem(l_id).res);
-        go.transform.position = new Vector3((float)(-(float)i), 0f, (float)(-(float)j));
+        go.transform.position = new Vector3(-i, 0f, -j);
         go.transform.parent = this.go;
     }
 
@@ -296,9 +274,9 @@ public class KFloor : KBase
             l_id = GameManager.kitchenData.glass10;
         }
         GameObject go = AssetManager.LoadAsset(KView.floorglass[2] + "/" + xls.itemData.getItem(l_id).res);
-        go.transform.position = new Vector3((float)(-(float)i), 0f, (float)(-(float)j));
+        go.transform.position = new Vector3(-i, 0f, -j);
         go.transform.parent = this.go;
-        go.transform.localEulerAngles = new Vector3(0f, (float)(angle * 90 + 90), 0f);
+        go.transform.localEulerAngles = new Vector3(0f, angle * 90 + 90, 0f);
         if (mapeditId != 121)
         {
             this.setwalkable(i, j, false);
