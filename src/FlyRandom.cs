@@ -96,14 +96,14 @@ public class FlyRandom : MonoBehaviour
     {
         quanzhong_list = new List<int>();
         int total = 0;
-        List<List<int>> l3002 = globalData.getItem(3006).valuearr2;
+        List<List<int>> rewardWeights = globalData.getItem(3006).valuearr2;
         if (GameManager.isTixian)
         {
-            l3002 = globalData.getItem(3007).valuearr2;
+            rewardWeights = globalData.getItem(3007).valuearr2;
         }
-        for (int i = 0; i < l3002.Count; i++)
+        for (int i = 0; i < rewardWeights.Count; i++)
         {
-            total += l3002[i][1];
+            total += rewardWeights[i][1];
             quanzhong_list.Add(total);
         }
         quanzhong_total = total;

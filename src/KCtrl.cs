@@ -54,11 +54,11 @@ public class KCtrl : MonoBehaviour {
         //开局奖励
         if (GameManager.getTwolv() >= globalData.getItem(1004).value)
         {
-            double lastEariningTime = TimeUtil.GetTimeStamp(true) - km.latestOnlineTime;
-            if (lastEariningTime >= globalData.getItem(1001).value * 60)
+            double lastEarningTime = TimeUtil.GetTimeStamp(true) - km.latestOnlineTime;
+            if (lastEarningTime >= globalData.getItem(1001).value * 60)
             {
                 var panel = UIManager.showPopUp(UIType.OfflinePop, true);
-                panel.GetComponent<OfflinePanel>().Init(lastEariningTime);
+                panel.GetComponent<OfflinePanel>().Init(lastEarningTime);
             }
         }
     }

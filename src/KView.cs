@@ -68,7 +68,7 @@ public class KView : MonoBehaviour
               
             GameManager.total_linggan_in_scene = 0;
             GameManager.total_diamond_in_scene = 0;
-            initLinaGan ();
+            initLingGan ();
             initDiamond ();
             Eee.on (UIEvent.twolv_update, twolv_update);
         }
@@ -100,7 +100,7 @@ public class KView : MonoBehaviour
             }
         }
 
-        void initLinaGan()
+        void initLingGan()
         {
             GameManager.lingganData = GameManager.getLingGanLvByExp (GameManager.km.total_linggan_exp);
             List<int> refresh = GameManager.lingganData.refresh;
@@ -125,7 +125,7 @@ public class KView : MonoBehaviour
                     }
                 }
             }
-            initLinaGan ();
+            initLingGan ();
         }
 
         void addHeadDiamond()
@@ -292,7 +292,7 @@ public class KView : MonoBehaviour
             GameManager.isKitchenLoaded = false;
             cleanScene ();
             StartCoroutine (initScene ());
-            initLinaGan ();
+            initLingGan ();
             Eee.on (UIEvent.twolv_update, twolv_update);
         }
 

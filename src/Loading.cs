@@ -7,7 +7,7 @@ public class Loading : MonoBehaviour
 {
     int reloginTime = 3000;
 
-    private int curProgressVaule;
+    private int curProgressValue;
 
     public Text txt_bfb;
 
@@ -119,22 +119,22 @@ public class Loading : MonoBehaviour
         {
             progress = 100;
         }
-        if (curProgressVaule < progress)
+        if (curProgressValue < progress)
         {
-            curProgressVaule++; 
+            curProgressValue++; 
         }
 
-        txt_bfb.text = curProgressVaule + "%";
+        txt_bfb.text = curProgressValue + "%";
 
-        progressImg.GetComponent<RectTransform>().sizeDelta = new Vector2(500 * curProgressVaule / 100f, 29);
+        progressImg.GetComponent<RectTransform>().sizeDelta = new Vector2(500 * curProgressValue / 100f, 29);
 
-        if (curProgressVaule == 100)
+        if (curProgressValue == 100)
         {
             if (HttpManager.S.isLoginSucc)
             {
                 Debuger.IDebug._logSwitch = APKManager.isShowLog;
                 async.allowSceneActivation = true;
-                StatisticsManager.S.TaskEvent(StatisticsManager.TASKEVENT.SHOW_LOADING_COMPLTETE, 1);
+                StatisticsManager.S.TaskEvent(StatisticsManager.TASKEVENT.SHOW_LOADING_COMPLETE, 1);
                 WxSDKManager.S.WxAuthBackLogic();
             }
             else

@@ -84,11 +84,11 @@ public class PopUnlockFood : MonoBehaviour
     {
         Eee.off(UIEvent.CommonVideoBtn_UnlockFood, GetSucc);
         GameObject.Destroy(xin);
-        UIManager.hidePopUp("PopUnlockFood",true);
+        UIManager.hidePopUp(UIType.PopUnlockFood,true);
         Eee.Invoke(UIEvent.hide_show_main_top_gold, true);
     }
 
-    private void GetSucc(EventData dtdt = null)
+    private void GetSucc(EventData data = null)
     {
         StatisticsManager.S.TaskEvent(StatisticsManager.TASKEVENT.WATCHING_TOAST_VIDEOS, 1);
         if (GameManager.upfoodData.button > 0)

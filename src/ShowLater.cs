@@ -7,11 +7,11 @@ public class ShowLater : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        Animator span = GetComponent<Animator>();
-        if (span)
+        Animator animator = GetComponent<Animator>();
+        if (animator)
         {
             // The Animator stays off until the pop-in tween completes.
-            span.enabled = false;
+            animator.enabled = false;
         }
         GetComponent<Transform>().localScale = new Vector3(0f, 0f, 0);
         // The table value is in milliseconds; for example, 500 delays the pop-in by 0.5 seconds.
@@ -23,10 +23,10 @@ public class ShowLater : MonoBehaviour
     {
         GetComponent<Transform>().DOScale(new Vector3(1f, 1f, 1), 0.30f).OnComplete(()=> {
             GetComponent<Transform>().localScale = new Vector3(1f, 1f, 1);
-            Animator span = GetComponent<Animator>();
-            if (span)
+            Animator animator = GetComponent<Animator>();
+            if (animator)
             {
-                span.enabled = true;
+                animator.enabled = true;
             }
         }); 
         

@@ -5,7 +5,7 @@ public class StatisticsManager : MonoBehaviour
     //打点事件号 (3xxx 弹窗打开, 4xxx 看完视频)
     public static class TASKEVENT
     {
-        public const int SHOW_LOADING_COMPLTETE = 1031;//加载完成, 进主场景 (1041) 之前
+        public const int SHOW_LOADING_COMPLETE = 1031;//加载完成, 进主场景 (1041) 之前
         public const int TOAST = 3071;//解锁新菜弹窗
         public const int WATCHING_TOAST_VIDEOS = 4071;//解锁新菜弹窗看完视频
     }

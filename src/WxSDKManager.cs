@@ -93,7 +93,7 @@ public class WxSDKManager : MonoBehaviour
         string json = JsonUtility.ToJson(new WxAuthInfo("snsapi_userinfo", "IdleKitchen"));
         Debuger.IDebug.Log("微信授权1" + json);
         // Uses the activity field directly; GetWxSDK above must run first so it is not null.
-        bool retSendAuthRequest = jo.Call<bool>("execute", "sendAuthRequest", json, activity);//此处也可以用send
+        jo.Call<bool>("execute", "sendAuthRequest", json, activity);//此处也可以用send
         
         Debuger.IDebug.Log("微信授权2");
     }
@@ -101,11 +101,11 @@ public class WxSDKManager : MonoBehaviour
 
     public void authSuccLogic(EventData data = null){//授权微信之后的逻辑，后端交互授权信息，再进行记录
         // data must not be null; AuthCallSucc sends the bare code string, not JSON.
-        string json = (string)data.data;
+        string code = (string)data.data;
         Debuger.IDebug.Log("和后端交互授权信息0");
         //发送消息给后台请求逻辑
         if(HttpManager.S != null)
-           HttpManager.S.wxAuth(json);
+           HttpManager.S.wxAuth(code);
         Debuger.IDebug.Log("和后端交互授权信息1");
     }
 
