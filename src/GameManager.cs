@@ -203,13 +203,13 @@ public class GameManager
     }
 
     /// <summary>
-    /// 更Gengxing
+    /// 更新
     /// </summary>
     public static void updateUnlockFoods()
     {
     }
     /// <summary>
-    /// 更GengxingStarData
+    /// 更新StarData
     /// </summary>
     public static void updateStarData()
     {
