@@ -78,7 +78,7 @@ public class InvestorPanel : BasePopPanel
         }
         Debuger.IDebug.Log("投资", gearRate);
         int gearInt = (int)gearRate;
-        var perSec = System.Numerics.BigInteger.Multiply(Gongshi.goldEverySec(), System.Numerics.BigInteger.Parse(gearInt.ToString()));
+        var perSec = System.Numerics.BigInteger.Multiply(Gongshi.goldEverySec(), gearInt);
         totalGet = perSec;
         comItem.InitCommon(LangManager.getStringById(6002, StringUtil.getValidString(perSec)));
         btnVideo.Init(UIEvent.CommonVideoBtn_Investor, LangManager.getStringById(6005));

@@ -52,9 +52,9 @@ public class OfflinePanel : BasePopPanel {
         leftDeltaTime = time;
         int hour = (Int32)time / 3600;
         int min = ((Int32)time % 3600) / 60;
-        var offlineCertainTime = System.Numerics.BigInteger.Multiply(System.Numerics.BigInteger.Parse(xls.globalData.getItem(1003).value.ToString()), new System.Numerics.BigInteger(leftDeltaTime));
+        var offlineCertainTime = System.Numerics.BigInteger.Multiply(xls.globalData.getItem(1003).value, new System.Numerics.BigInteger(leftDeltaTime));
         //计算之后乘以1%
-        var getAward = System.Numerics.BigInteger.Divide(System.Numerics.BigInteger.Multiply(Gongshi.goldEverySec(), offlineCertainTime), System.Numerics.BigInteger.Parse("100"));
+        var getAward = System.Numerics.BigInteger.Divide(System.Numerics.BigInteger.Multiply(Gongshi.goldEverySec(), offlineCertainTime), 100);
         totalGet = getAward;
 
         lbDesc.text = LangManager.getStringById(5002, hour, min);
@@ -64,18 +64,18 @@ public class OfflinePanel : BasePopPanel {
         StatisticsManager.S.TaskEvent(3051);
     }
 
-    public void VideoSucc(EventData dtdt = null)
+    public void VideoSucc(EventData data = null)
     {
         StatisticsManager.S.TaskEvent(4051);
         if (gameObject.activeSelf)
         {
-            GameManager.kc.addGold(System.Numerics.BigInteger.Multiply(totalGet, System.Numerics.BigInteger.Parse("3")));
-            UIManager.hidePopUp("OfflinePop");
+            GameManager.kc.addGold(System.Numerics.BigInteger.Multiply(totalGet, 3));
+            UIManager.hidePopUp(UIType.OfflinePop);
         }
     }
     void ClickClose()
     {
         GameManager.kc.addGold(totalGet);
-        UIManager.hidePopUp("OfflinePop");
+        UIManager.hidePopUp(UIType.OfflinePop);
     }
 }

@@ -109,14 +109,14 @@ public class RestaurantLvUpPanel : MonoBehaviour
     {
         if (xls.globalData.getItem(6002).value > 0)
         {
-            GameManager.kc.addGold(Gongshi.goldEverySec() * (BigInteger)curData.reward * xls.globalData.getItem(6002).value);
+            GameManager.kc.addGold(Gongshi.goldEverySec() * curData.reward * xls.globalData.getItem(6002).value);
         }
         OnClose();
     }
     void ClickVideo(EventData data = null)
     {
         StatisticsManager.S.TaskEvent(4061);
-        GameManager.kc.addGold(System.Numerics.BigInteger.Multiply(xls.globalData.getItem(6001).value, Gongshi.goldEverySec() * (BigInteger)curData.reward));
+        GameManager.kc.addGold(System.Numerics.BigInteger.Multiply(xls.globalData.getItem(6001).value, Gongshi.goldEverySec() * curData.reward));
         if(GameManager.isTixian && GameManager.upkitchenData.diamonds > 0)
         {
             GameManager.kc.addDiamond(GameManager.upkitchenData.diamonds);
@@ -125,7 +125,7 @@ public class RestaurantLvUpPanel : MonoBehaviour
     }
     void ClickFree()
     {
-        GameManager.kc.addGold(Gongshi.goldEverySec() * xls.globalData.getItem(6001).value * (BigInteger)curData.reward);
+        GameManager.kc.addGold(Gongshi.goldEverySec() * xls.globalData.getItem(6001).value * curData.reward);
         OnClose();
     }
     void OnClose()

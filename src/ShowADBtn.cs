@@ -114,8 +114,7 @@ public class ShowADBtn : MonoBehaviour
         isIncd = true;
         Invoke("cdTimeOver", xls.globalData.getItem(18).value * 0.001f);
 
-        int temp = getTodayTimes();                                         // 当日记录+1
-        setTodayTimes(temp + 1);
+        setTodayTimes(getTodayTimes() + 1);                                 // 当日记录+1
 
         hideAdBtn();
     }

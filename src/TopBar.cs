@@ -175,7 +175,7 @@ public class TopBar : MonoBehaviour
     //显示+金币
     void showBombGoldTxt(Vector2 v2, string str)
     {
-        Text txt = Instantiate(txt_gold_bomb) as Text;
+        Text txt = Instantiate(txt_gold_bomb);
         txt.gameObject.SetActive(true);
         txt.transform.SetParent(transform);
         txt.rectTransform.anchoredPosition = new Vector3(v2.x, v2.y + 50, 0);
@@ -264,7 +264,7 @@ public class TopBar : MonoBehaviour
     {
         Vector2 start_v2 = (Vector2) ed.data;
         Vector3 aim_v3 = flylinggan_aim.transform.GetComponent<RectTransform>().localPosition;
-        GameObject heart = Instantiate(flylinggan) as GameObject; //发射的灵感
+        GameObject heart = Instantiate(flylinggan); //发射的灵感
         heart.transform.SetParent(transform);
         heart.transform.localScale = new Vector3(1f, 1f, 1f);
         heart.GetComponent<RectTransform>().localPosition = new Vector3(start_v2.x, start_v2.y, 0f);

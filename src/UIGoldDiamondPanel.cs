@@ -36,9 +36,9 @@ public class UIGoldDiamondPanel : MonoBehaviour
         txt_diamond = tr_up.Find("sp_diamond/txt_diamond").GetComponent<Text>();
 
         //初始化
-        Eee.on(UIEvent.gold_changed, new DelegateEvent.EventHandler(showGold));
+        Eee.on(UIEvent.gold_changed, showGold);
 
-        Eee.on(UIEvent.hide_show_main_top_gold, new DelegateEvent.EventHandler(showOrHide));
+        Eee.on(UIEvent.hide_show_main_top_gold, showOrHide);
 
         
 
@@ -74,9 +74,9 @@ public class UIGoldDiamondPanel : MonoBehaviour
         sp_diamond.onClick.RemoveAllListeners();
         sp_gold.onClick.RemoveAllListeners();
 
-        Eee.off(UIEvent.gold_changed, new DelegateEvent.EventHandler(showGold));
+        Eee.off(UIEvent.gold_changed, showGold);
 
-        Eee.off(UIEvent.hide_show_main_top_gold, new DelegateEvent.EventHandler(showOrHide));
+        Eee.off(UIEvent.hide_show_main_top_gold, showOrHide);
 
 
     }

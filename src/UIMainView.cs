@@ -410,7 +410,7 @@ public class UIMainView : BasePanel
         {
             bar_food.rectTransform.sizeDelta = new Vector2(0f, 8f);
         }else{
-            float value = (km.upfoodlv - preMinFood) * 1f / (nextMaxFood - preMinFood) * 1f;
+            float value = (km.upfoodlv - preMinFood) * 1f / (nextMaxFood - preMinFood);
             bar_food.rectTransform.sizeDelta = new Vector2(value * 210, 8f);
         }
     }
@@ -450,7 +450,7 @@ public class UIMainView : BasePanel
         {
             bar_man.rectTransform.sizeDelta = new Vector2(0f, 8f);
         }else{
-            float value = (km.upmanlv - preMinMan) * 1f / (nextMaxMan - preMinMan) * 1f;
+            float value = (km.upmanlv - preMinMan) * 1f / (nextMaxMan - preMinMan);
             bar_man.rectTransform.sizeDelta = new Vector2(210 * value, 8f);
         }
     }
@@ -478,7 +478,7 @@ public class UIMainView : BasePanel
         }
         else
         {
-            float value = (km.updesklv - preMinDesk) * 1f / (nextMaxDesk - preMinDesk) * 1f;
+            float value = (km.updesklv - preMinDesk) * 1f / (nextMaxDesk - preMinDesk);
             bar_desk.rectTransform.sizeDelta = new Vector2(value * 210, 8f);
         }
     }
