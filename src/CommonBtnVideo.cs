@@ -66,7 +66,7 @@ public class CommonBtnVideo : MonoBehaviour {
             MyPingPongBig(to, from);
         });
     }
-    public void VideoSucc(EventData dtdt = null)
+    public void VideoSucc(EventData data = null)
     {
         if (gameObject.activeSelf && !isSucc)
         {
@@ -80,7 +80,7 @@ public class CommonBtnVideo : MonoBehaviour {
             Eee.Invoke(videoTp);
         }
     }
-    public void VideoError(EventData dtdt = null)
+    public void VideoError(EventData data = null)
     {
         SetBtnEnable(true);
     }

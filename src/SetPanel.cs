@@ -7,18 +7,18 @@ public class SetPanel : BasePopPanel
     public Button btnVibrate;
     public Button btnClose;
 
-    bool swithSnd;
-    bool swithVib;
+    bool switchSnd;
+    bool switchVib;
 
     protected override void InitView()
     {
         base.InitView();
-        swithSnd = PlayerPrefs.GetInt("sndSwt") == 0;
-        swithVib = PlayerPrefs.GetInt("vibrateSwt") == 0;
-        btnSnd.transform.GetChild(swithSnd ? 0 : 1).gameObject.SetActive(true);
-        btnSnd.transform.GetChild(!swithSnd ? 0 : 1).gameObject.SetActive(false);
-        btnVibrate.transform.GetChild(swithVib ? 0 : 1).gameObject.SetActive(true);
-        btnVibrate.transform.GetChild(!swithVib ? 0 : 1).gameObject.SetActive(false);
+        switchSnd = PlayerPrefs.GetInt("sndSwt") == 0;
+        switchVib = PlayerPrefs.GetInt("vibrateSwt") == 0;
+        btnSnd.transform.GetChild(switchSnd ? 0 : 1).gameObject.SetActive(true);
+        btnSnd.transform.GetChild(!switchSnd ? 0 : 1).gameObject.SetActive(false);
+        btnVibrate.transform.GetChild(switchVib ? 0 : 1).gameObject.SetActive(true);
+        btnVibrate.transform.GetChild(!switchVib ? 0 : 1).gameObject.SetActive(false);
     }
 
     protected override void InitEvent()
@@ -57,18 +57,18 @@ public class SetPanel : BasePopPanel
 
     void ClickSnd()
     {
-        swithSnd = !swithSnd;
-        btnSnd.transform.GetChild(swithSnd ? 0 : 1).gameObject.SetActive(true);
-        btnSnd.transform.GetChild(!swithSnd ? 0 : 1).gameObject.SetActive(false);
-        PlayerPrefs.SetInt("sndSwt", swithSnd ? 0 : 1);
+        switchSnd = !switchSnd;
+        btnSnd.transform.GetChild(switchSnd ? 0 : 1).gameObject.SetActive(true);
+        btnSnd.transform.GetChild(!switchSnd ? 0 : 1).gameObject.SetActive(false);
+        PlayerPrefs.SetInt("sndSwt", switchSnd ? 0 : 1);
         Eee.Invoke(UIEvent.BGMChange);
     }
 
     void ClickVibrate()
     {
-        swithVib = !swithVib;
-        btnVibrate.transform.GetChild(swithVib ? 0 : 1).gameObject.SetActive(true);
-        btnVibrate.transform.GetChild(!swithVib ? 0 : 1).gameObject.SetActive(false);
-        PlayerPrefs.SetInt("vibrateSwt", swithVib ? 0 : 1);
+        switchVib = !switchVib;
+        btnVibrate.transform.GetChild(switchVib ? 0 : 1).gameObject.SetActive(true);
+        btnVibrate.transform.GetChild(!switchVib ? 0 : 1).gameObject.SetActive(false);
+        PlayerPrefs.SetInt("vibrateSwt", switchVib ? 0 : 1);
     }
 }
