@@ -39,13 +39,13 @@ public class GuildManager : MonoBehaviour
     {
         if (getStep() <= 3)
         {
-            EasyTouch.On_SimpleTap += new EasyTouch.SimpleTapHandler(clickStage);
+            EasyTouch.On_SimpleTap += clickStage;
         }
     }
 
     void OnDestroy()
     {
-        EasyTouch.On_SimpleTap -= new EasyTouch.SimpleTapHandler(clickStage);
+        EasyTouch.On_SimpleTap -= clickStage;
     }
 
     public bool isAlreadyGuild()
@@ -402,7 +402,7 @@ public class GuildManager : MonoBehaviour
                 addStep();
                 hideGuild();
 
-                EasyTouch.On_SimpleTap -= new EasyTouch.SimpleTapHandler(clickStage);
+                EasyTouch.On_SimpleTap -= clickStage;
 
                 StatisticsManager.S.TaskEvent(1121, 1);
 
